@@ -1,0 +1,24 @@
+// The maker's library (MTProtocol): CProtocol, the library's start (response folder, cross-promotion data).
+using System.IO;
+using UnityEngine;
+
+namespace MTProtocol
+{
+    public class CProtocol
+    {
+        // persistentDataPath + "/": where saved answers and the screenshot live.
+        public static string m_response_directory;
+
+        // Returns 0 (there is no failure to report); also starts CAdData, which queues its request.
+        public static int Initialize()
+        {
+            m_response_directory = Application.persistentDataPath + "/";
+            if (!Directory.Exists(m_response_directory))
+            {
+                Directory.CreateDirectory(m_response_directory);
+            }
+            CAdData.Initialize();
+            return 0;
+        }
+    }
+}
