@@ -24,6 +24,8 @@ public class CTimer : MonoBehaviour
         mHasInit = true;
         StopAllCoroutines();
         CancelInvoke();
+        InvokeRepeating("NetRequest", 0f, 0.5f);
+        InvokeRepeating("CheckAdImages", 0f, 2f);
     }
 	#endregion
 

@@ -24,7 +24,7 @@ public class MTDayBonusWindowHandle : MTUIWindowRoot
         if (WindowNeedTran.Count == 0)
         {
             //all ui object in this window
-            GetAllTrans(needAddWidgetObj, out WindowNeedTran);
+            GetAllTrans(needAddWidgetObj, ref WindowNeedTran);
 
             mGroupPos = GetTrans("purchase_group").localPosition;
             if (show_window == false)

@@ -11,6 +11,7 @@ using MTProtocol;
 public class MTExitWindowHandle : MTUIWindowRoot
 {
     private GameObject mAppItemObj;
+    private MTInstantian mAppItemPool = new MTInstantian();
     private List<AdItem> list = new List<AdItem>();
     private List<GameObject> lineObjList = new List<GameObject>();
 
@@ -24,8 +25,9 @@ public class MTExitWindowHandle : MTUIWindowRoot
         if (WindowNeedTran.Count == 0)
         {
             //all ui object in this window
-            GetAllTrans(needAddWidgetObj, out WindowNeedTran);
+            GetAllTrans(needAddWidgetObj, ref WindowNeedTran);
             mAppItemObj = LoadUIPrefab("ad_item");
+            mAppItemPool.Init(GetTrans("recommend_list"), mAppItemObj, 180, 190, 3);
 
             if (showWindow == false)
             {
@@ -113,6 +115,7 @@ public class MTExitWindowHandle : MTUIWindowRoot
         StopAllCoroutines();
         list = CAdData.GetAdItems(false);
         List<Transform> lineChildTransList = new List<Transform>();
+        mAppItemPool.GopInstantiate(Mathf.Max(list.Count - 1, 0), ref lineChildTransList);
         bool hasFull = false;
 
         for (int i = 0; i < list.Count; i++)
@@ -140,8 +143,7 @@ public class MTExitWindowHandle : MTUIWindowRoot
             }
             else
             {
-                // lineChildTransList is created empty here and nothing is added to it before this
-                // read.
+                // Rows of three under recommend_list, one item for each app after the first.
                 item = lineChildTransList[i - 1];
                 item.name = i + "_ad_item";
                 SetSysLabel(GetTrans(item, "app_name"), adItem.m_name);

@@ -192,7 +192,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 			break;
 		
 		case "result_next_button":
-			if (mCurLevel == 99)
+			if (mCurLevel == 100)
 				return;
 			mCurLevel++;
 			GamePlay.Instance.StartLevel(mCurLevel);
@@ -677,7 +677,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 		if (showPropList.Contains(PropType.ROCKET)) NGUITools.SetActive(GetTrans(gridTran, "rocket_button"), true);
 		else NGUITools.SetActive(GetTrans(gridTran, "rocket_button"), false);
 		
-		if (showPropList.Contains(PropType.SHOVE)) NGUITools.SetActive(GetTrans(gridTran, "hammer_button"), true);
+		if (showPropList.Contains(PropType.SHOVEL)) NGUITools.SetActive(GetTrans(gridTran, "hammer_button"), true);
 		else NGUITools.SetActive(GetTrans(gridTran, "hammer_button"), false);
 		
 		gridTran.GetComponent<UIGrid>().repositionNow = true;

@@ -97,7 +97,7 @@ public class MTMusicControl : MonoBehaviour {
         if (!sInit) return;
 
         AudioClip cur_clip = null;
-        if (sMusicPool.GetObject(curEnum, out cur_clip))
+        if (sMusicPool.GetObject(curEnum, ref cur_clip))
         {
             sAudioSound[(int)curEnum].clip = cur_clip;
         }
@@ -158,7 +158,7 @@ public class MTMusicControl : MonoBehaviour {
         if (!sInit) return;
 
         AudioClip cur_clip = null;
-        if (sMusicPool.GetObject(curEnum, out cur_clip))
+        if (sMusicPool.GetObject(curEnum, ref cur_clip))
         {
             sAudioSound[(int)curEnum].clip = cur_clip;
         }

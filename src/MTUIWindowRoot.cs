@@ -766,7 +766,7 @@ public class MTUIWindowRoot : MonoBehaviour
         CGamePlay.ReportLeaderboard(score);
     }
 
-    public void TweenScale(GameObject obj, Vector3 from, Vector3 to, float deltaTime, float delayTime)
+    public void TweenScale(GameObject obj, Vector3 from, Vector3 to, float deltaTime, float delayTime = 0f)
     {
         StartCoroutine(tweenScale(obj, from, to, deltaTime, delayTime));
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using SymeNex;
+using MTProtocol;
 public class barrierctl : MonoBehaviour {
     public Transform[] mRunningTrans;
     public float mSpeed = 500;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using SymeNex;
+using MTProtocol;
 
 public class bgeffect : MonoBehaviour {
 

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The board of the game window. A runner level puts no items on it.
+/// </summary>
+public class Map : MonoBehaviour
+{
+	public static Map Instance = null;
+
+	public List<Item> items = new List<Item>();
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public void RemoveMap()
+	{
+		items.Clear();
+	}
+}
