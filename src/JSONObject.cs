@@ -316,7 +316,7 @@ public class JSONObject
         get
         {
             // Only the upper bound is checked; negative indexes are not.
-            if (jsonData != null && index < jsonData.Count)
+            if (jsonData != null && index < list.Count)
                 return list[index];
 
             return null;

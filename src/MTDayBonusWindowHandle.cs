@@ -63,6 +63,7 @@ public class MTDayBonusWindowHandle : MTUIWindowRoot
 
         if (obj.name == "close_button")
         {
+            InitWindow(false);
         }
         else if (obj.name.Contains("buy_btn"))
         {

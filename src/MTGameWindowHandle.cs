@@ -74,6 +74,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 		"rocket_button",
 		"rocket",
 		"prop_group",
+		"game_background",
 	};
 	
 	// Use this for initialization
@@ -112,6 +113,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 			NGUITools.SetActive(mCurTran, false);
 		} else if(show_window == net) {
 			mCurLevel = status;
+			ChangeLocalBackground(mCurLevel);
 			
 			ResetGroupTranLPos();
 
@@ -195,6 +197,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 			if (mCurLevel == 100)
 				return;
 			mCurLevel++;
+			ChangeLocalBackground(mCurLevel);
 			GamePlay.Instance.StartLevel(mCurLevel);
 			
 			ResetGroupTranLPos();

@@ -37,7 +37,8 @@ static public class NGUITools
 	}
 
 	/// <summary>
-	/// Activation turns on the object and its whole subtree; deactivation turns off the object only.
+	/// Activation turns on the object and, as NGUI 2 does under Unity 4, its children only when all of them
+	/// are off (then recursively the same way); deactivation turns off the object only.
 	/// </summary>
 	static public void SetActive(GameObject go, bool state)
 	{
@@ -46,7 +47,9 @@ static public class NGUITools
 		if (state)
 		{
 			Transform t = go.transform;
-			for (int i = 0; i < t.childCount; ++i) SetActive(t.GetChild(i).gameObject, true);
+			bool anyOn = false;
+			for (int i = 0; i < t.childCount; ++i) anyOn |= t.GetChild(i).gameObject.activeSelf;
+			if (!anyOn) for (int i = 0; i < t.childCount; ++i) SetActive(t.GetChild(i).gameObject, true);
 		}
 		go.SetActive(state);
 	}

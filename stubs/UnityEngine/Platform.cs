@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static string persistentDataPath
 		{
 			get { return s_persistent; }
-			set { s_persistent = value; Directory.CreateDirectory(value); }
+			set { s_persistent = value; Directory.CreateDirectory(value); PlayerPrefs.s_loaded_dir = null; }
 		}
 
 		public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL: " + url); }
@@ -52,11 +52,11 @@ namespace UnityEngine
 	}
 
 	// Kept in persistentDataPath/playerprefs.txt, one "type<TAB>key<TAB>value" line a key; written on each change
-	// and reloaded when persistentDataPath changes.
+	// and read again from the file whenever persistentDataPath is set (Host.Reset: a new start of the program).
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> s_prefs = new Dictionary<string, object>();
-		static string s_loaded_dir;
+		internal static string s_loaded_dir;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 

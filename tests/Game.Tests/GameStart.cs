@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,9 @@ namespace Game.Tests
 				PlayerPrefs.DeleteAll();
 				foreach (string file in Directory.GetFiles(DataPath)) File.Delete(file);
 			}
+			// A start is a new program: the store events of earlier starts' shop windows are gone.
+			foreach (FieldInfo evt in typeof(OpenIABEventManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+				evt.SetValue(null, null);
 			Directory.CreateDirectory(AdServerPath);
 			MTProtocol.CNet.m_server_url = "file://" + AdServerPath;
 			sLog = new StringWriter();
