@@ -9,7 +9,6 @@ namespace GoogleMobileAds.Api
         private string m_ad_unit_id;
         private AdSize m_size;
         private AdPosition m_position;
-        private bool m_destroyed = false;
 
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
@@ -31,7 +30,6 @@ namespace GoogleMobileAds.Api
             Debug.Log("[AdMob] banner load " + m_ad_unit_id);
             AdFrameRunner.NextFrame(() =>
             {
-                if (m_destroyed) return;
                 Debug.Log("[AdMob] banner loaded " + m_ad_unit_id);
                 if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
             });
@@ -45,12 +43,6 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
             Debug.Log("[AdMob] banner hide " + m_ad_unit_id);
-        }
-
-        public void Destroy()
-        {
-            m_destroyed = true;
-            Debug.Log("[AdMob] banner destroy " + m_ad_unit_id);
         }
     }
 }

@@ -8,7 +8,6 @@ namespace GoogleMobileAds.Api
     {
         private string m_ad_unit_id;
         private bool m_loaded = false;
-        private bool m_destroyed = false;
 
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
@@ -28,7 +27,6 @@ namespace GoogleMobileAds.Api
             Debug.Log("[AdMob] interstitial load " + m_ad_unit_id);
             AdFrameRunner.NextFrame(() =>
             {
-                if (m_destroyed) return;
                 m_loaded = true;
                 Debug.Log("[AdMob] interstitial loaded " + m_ad_unit_id);
                 if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
@@ -43,24 +41,16 @@ namespace GoogleMobileAds.Api
         // Opens now and closes on the next frame; the ad is used up until the next load.
         public void Show()
         {
-            if (!m_loaded || m_destroyed) return;
+            if (!m_loaded) return;
             m_loaded = false;
             Debug.Log("[AdMob] interstitial show " + m_ad_unit_id);
             if (AdOpened != null) AdOpened(this, EventArgs.Empty);
             AdFrameRunner.NextFrame(() =>
             {
-                if (m_destroyed) return;
                 Debug.Log("[AdMob] interstitial closed " + m_ad_unit_id);
                 if (AdClosing != null) AdClosing(this, EventArgs.Empty);
                 if (AdClosed != null) AdClosed(this, EventArgs.Empty);
             });
-        }
-
-        public void Destroy()
-        {
-            m_destroyed = true;
-            m_loaded = false;
-            Debug.Log("[AdMob] interstitial destroy " + m_ad_unit_id);
         }
     }
 }

@@ -22,8 +22,6 @@ public class BetterList<T> : IEnumerable<T>
 
 	public void Clear() { size = 0; }
 
-	public void Release() { size = 0; buffer = null; }
-
 	public void Add(T item)
 	{
 		if (buffer == null || size == buffer.Length)
@@ -57,12 +55,5 @@ public class BetterList<T> : IEnumerable<T>
 		--size;
 		System.Array.Copy(buffer, index + 1, buffer, index, size - index);
 		buffer[size] = default(T);
-	}
-
-	public T[] ToArray()
-	{
-		T[] array = new T[size];
-		if (size > 0) System.Array.Copy(buffer, array, size);
-		return array;
 	}
 }

@@ -5,6 +5,5 @@ public class UIInput : MonoBehaviour
 {
 	public delegate void OnObjSubmit(GameObject go, string text);
 
-	public string text = "";
 	public OnObjSubmit onObjSubmit;
 }

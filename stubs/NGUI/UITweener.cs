@@ -3,14 +3,8 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style
-	{
-		Once,
-	}
-
 	public delegate void OnFinished(UITweener tween);
 
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
 	public GameObject eventReceiver;
@@ -63,16 +57,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mDirection = forward ? 1f : -1f;
 		enabled = true;
-	}
-
-	/// <summary>
-	/// Back to the start of the current direction (and the delay waits again).
-	/// </summary>
-	public void Reset()
-	{
-		mStarted = false;
-		mFactor = (mDirection < 0f) ? 1f : 0f;
-		OnUpdate(mFactor, false);
 	}
 
 	abstract protected void OnUpdate(float factor, bool isFinished);

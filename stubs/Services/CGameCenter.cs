@@ -1,4 +1,4 @@
-// Stand-in for the Game Center sign-in service: CGameCenter (a local player; a test can switch the user).
+// Stand-in for the Game Center sign-in service: CGameCenter (one local player, who never changes).
 using UnityEngine;
 
 public static class CGameCenter
@@ -6,11 +6,8 @@ public static class CGameCenter
     private static string sCurrentUser = "local_player";
     private static string sLastUser = "local_player";
 
-    public static bool IsLoggedIn { get; private set; }
-
     public static void LogIn()
     {
-        IsLoggedIn = true;
         Debug.Log("[GameCenter] LogIn " + sCurrentUser);
     }
 
@@ -23,12 +20,5 @@ public static class CGameCenter
     {
         sLastUser = sCurrentUser;
         Debug.Log("[GameCenter] SetLastUser " + sLastUser);
-    }
-
-    // For tests: another player signs in, so IsUserChanged() is true until SetLastUser().
-    public static void SimulateUserChange(string user)
-    {
-        sCurrentUser = user;
-        Debug.Log("[GameCenter] user changed to " + user);
     }
 }

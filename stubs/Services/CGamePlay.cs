@@ -1,10 +1,8 @@
-// Stand-in for the Google Play Games leaderboard service: CGamePlay (logs, keeps the last reported score).
+// Stand-in for the Google Play Games leaderboard service: CGamePlay (logs its calls).
 using UnityEngine;
 
 public static class CGamePlay
 {
-    public static int LastReportedScore { get; private set; }
-
     public static void OpenLeaderboardUI()
     {
         Debug.Log("[GamePlay] OpenLeaderboardUI");
@@ -12,7 +10,6 @@ public static class CGamePlay
 
     public static void ReportLeaderboard(int score)
     {
-        LastReportedScore = score;
         Debug.Log("[GamePlay] ReportLeaderboard " + score);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Animation, AnimationClip, AnimationState (timing and the clip's end event only).
+// Stand-in for the Unity engine (UnityEngine): Animation and AnimationClip (timing and the clip's end event only).
 using System;
 using System.Globalization;
 
@@ -20,13 +20,6 @@ namespace UnityEngine
 			clip.function = parts.Length > 2 ? parts[2] : null;
 			return clip;
 		}
-	}
-
-	public class AnimationState
-	{
-		internal AnimationState(AnimationClip clip) { name = clip.name; length = clip.length; }
-		public string name { get; private set; }
-		public float length { get; private set; }
 	}
 
 	// Plays one clip at a time over scaled game time; when it has played its length it stops and the
@@ -65,8 +58,6 @@ namespace UnityEngine
 		}
 
 		public void Stop() { m_playing = null; }
-
-		public AnimationState this[string name] { get { AnimationClip c = Find(name); return c == null ? null : new AnimationState(c); } }
 
 		internal static void StepAll(float dt)
 		{

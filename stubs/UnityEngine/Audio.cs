@@ -34,8 +34,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
-		public bool mute;
 		public float pitch = 1f;
 		bool m_playing;
 		float m_end_time;

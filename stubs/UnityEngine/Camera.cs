@@ -1,10 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine): Camera (orthographic projection maths) and CameraClearFlags.
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine (UnityEngine): Camera (orthographic projection maths).
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public float depth;
@@ -12,7 +8,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public float nearClipPlane = 0.3f;
 
 		public Rect pixelRect
@@ -20,34 +15,7 @@ namespace UnityEngine
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 		}
 		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect { get { Rect r = pixelRect; return r.height > 0 ? r.width / r.height : 1f; } }
-
-		// The enabled camera tagged MainCamera, else the first enabled one.
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (Camera cam in allCameras)
-				{
-					if (cam.gameObject.tag == "MainCamera") return cam;
-					if (first == null) first = cam;
-				}
-				return first;
-			}
-		}
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Camera cam in Object.FindObjectsOfType<Camera>())
-					if (cam != null && cam.enabled && cam.gameObject.activeInHierarchy) list.Add(cam);
-				return list.ToArray();
-			}
-		}
 
 		// Screen pixels (x, y) and distance z in front of the camera -> world.
 		public Vector3 ScreenToWorldPoint(Vector3 p)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): GameObject (activity, components, messages, Find).
+// Stand-in for the Unity engine (UnityEngine): GameObject (activity, components, messages).
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +13,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { PlayerLoop.Register(this); }
 
 		// An object outside the scene (assets and copies under construction).
@@ -55,8 +54,6 @@ namespace UnityEngine
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public Component GetComponent(Type type)
 		{
@@ -64,11 +61,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components) if (c.GetType().Name == type) return c;
-			return null;
-		}
 
 		public T[] GetComponents<T>() where T : Component { return m_components.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray(); }
 
@@ -116,8 +108,5 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-
-		// An active scene object by name, or by a path suffix "a/b/c"; the most recently created first.
-		public static GameObject Find(string name) { return PlayerLoop.Find(name); }
 	}
 }

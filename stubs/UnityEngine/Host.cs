@@ -45,7 +45,7 @@ namespace UnityEngine
 		// Moves the clock forward without running frames.
 		public static void Skip(float seconds) { Time.Skip(seconds); }
 
-		// Held down during the next frame (GetKey and GetKeyDown true).
+		// Held down during the next frame (GetKey true).
 		public static void Key(KeyCode key) { Input.Key(key); }
 
 		// Fire1 / mouse button 0 down during the next frame.

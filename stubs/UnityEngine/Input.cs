@@ -6,7 +6,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<KeyCode> s_next_keys = new HashSet<KeyCode>(), s_keys = new HashSet<KeyCode>();
-		static bool s_next_tap, s_tap, s_up;
+		static bool s_next_tap, s_tap;
 
 		internal static void Key(KeyCode key) { s_next_keys.Add(key); }
 		internal static void Tap() { s_next_tap = true; }
@@ -21,10 +21,9 @@ namespace UnityEngine
 			s_next_tap = false;
 		}
 
-		// The one-frame input is cleared after the frame; the tap's release shows in the next frame.
+		// The one-frame input is cleared after the frame.
 		internal static void EndFrame()
 		{
-			s_up = s_tap;
 			s_tap = false;
 			s_keys.Clear();
 		}
@@ -33,16 +32,14 @@ namespace UnityEngine
 		{
 			s_next_keys.Clear();
 			s_keys.Clear();
-			s_next_tap = s_tap = s_up = false;
+			s_next_tap = s_tap = false;
 		}
 
-		// A key is held for exactly one frame, so it is down in that frame as well.
+		// A key is held for exactly one frame.
 		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
 		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && s_tap; }
 		public static bool GetMouseButton(int button) { return button == 0 && s_tap; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_tap; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
 		// Taps land in the middle of the screen.
 		public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); } }
 		public static int touchCount { get { return 0; } }

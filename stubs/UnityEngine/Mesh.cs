@@ -14,10 +14,7 @@ namespace UnityEngine
 		public Mesh mesh;
 	}
 
-	public class Renderer : Component
-	{
-		public bool enabled = true;
-	}
+	public class Renderer : Component { }
 
 	public class MeshRenderer : Renderer { }
 }

@@ -68,8 +68,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct Ray
@@ -86,9 +84,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class Physics
@@ -218,7 +213,7 @@ namespace UnityEngine
 				if (!RayBox(ray, c.bounds, out t) || t > distance) continue;
 				if (found && t >= hitInfo.distance) continue;
 				found = true;
-				hitInfo = new RaycastHit { point = ray.GetPoint(t), distance = t, collider = c };
+				hitInfo = new RaycastHit { point = ray.GetPoint(t), distance = t };
 			}
 			return found;
 		}

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): Screen, SleepTimeout, Application, RuntimePlatform, PlayerPrefs,
-// Debug and SystemInfo.
+// Stand-in for the Unity engine (UnityEngine): Screen, SleepTimeout, Application, RuntimePlatform, PlayerPrefs
+// and Debug.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -121,13 +121,9 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
 		public static void DeleteAll() { Prefs.Clear(); Save(); }
 	}
 
@@ -135,23 +131,7 @@ namespace UnityEngine
 	{
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 		public static void Log(object message) { Console.WriteLine(Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("[Warning] " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("[Error] " + Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
-	}
-
-	public static class SystemInfo
-	{
-		// A stable hex id for this machine and user.
-		public static string deviceUniqueIdentifier
-		{
-			get
-			{
-				byte[] hash = System.Security.Cryptography.SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
-				return Convert.ToHexString(hash).ToLowerInvariant();
-			}
-		}
 	}
 }

@@ -298,11 +298,6 @@ namespace UnityEngine
 			s_invokes.RemoveAll(i => i.owner == (object)mb && (name == null || i.name == name));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_invokes.Exists(i => i.owner == (object)mb && i.name == name);
-		}
-
 		static void RunInvokes()
 		{
 			foreach (Invocation inv in s_invokes.ToArray())

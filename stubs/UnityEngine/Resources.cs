@@ -368,7 +368,6 @@ namespace UnityEngine
 	{
 		byte[] m_bytes;
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
-		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return new StreamReader(new MemoryStream(m_bytes), Encoding.UTF8, true).ReadToEnd(); } }
 	}
 }

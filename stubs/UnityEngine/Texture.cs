@@ -8,8 +8,6 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		protected int m_width, m_height;
-		public int width { get { return m_width; } }
-		public int height { get { return m_height; } }
 	}
 
 	public class Texture2D : Texture

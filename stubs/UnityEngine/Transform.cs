@@ -47,7 +47,6 @@ namespace UnityEngine
 			if (parent != null) parent.m_children.Add(this);
 		}
 
-		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public int GetChildCount() { return m_children.Count; }
 		public Transform GetChild(int index) { return m_children[index]; }
@@ -82,7 +81,6 @@ namespace UnityEngine
 			get { return m_parent == null ? m_rotation : m_parent.rotation * m_rotation; }
 			set { m_rotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale); } }
 
 		public Vector3 TransformPoint(Vector3 p)

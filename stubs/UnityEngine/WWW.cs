@@ -10,14 +10,12 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-		public string url { get; private set; }
 		public bool isDone { get { return true; } }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			bytes = new byte[0];
 			try
 			{

@@ -92,6 +92,11 @@ namespace Game.Tests
 			Assert.Equal(1, CConfiguration.GetConfigInt(ConfigurationNameType.CUR_STAGE_NUM));
 			Assert.Equal(2, CMap.GetMapPlace(0).m_star_num);
 			Assert.False(Plays("failed_group", "win_get_in"));
+
+			// Share takes a screenshot and hands it to the share sheet with the level and score.
+			Host.Click("share_button");
+			Host.Wait(0.2f);
+			Assert.Contains("[Share] " + CProtocol.m_response_directory + "jietu.JPG I cleared level 1 with a score of 5!", GameStart.Log);
 		}
 
 		// Job 5: moves_button spends a stored moves prop for 5 more moves, or opens the shop on the props tab.

@@ -186,6 +186,24 @@ namespace Game.Tests
 			Assert.Equal(3, CAdData.GetRecommendedTimes(103));
 		}
 
+		// Job 8: a first app with its full image on disk is shown full size in place of the list; a click opens it.
+		[Fact]
+		public void ExitPromptShowsFullImageOfFirstApp()
+		{
+			GameStart.Run();
+			GiveAds(2);
+			File.WriteAllBytes(CAdData.m_response_directory + "201.png", new Texture2D(4, 4).EncodeToPNG());
+			CAdData.LoadData(CAdData.sData.ToString().Replace("\"full_id\":0", "\"full_id\":201").Replace("\"show_full\":0", "\"show_full\":1"));
+
+			Escape();
+			Host.Step(2);
+
+			Assert.Null(Host.Find("recommend_root"));
+			Assert.NotNull(GameStart.Label<UITexture>("full_group/icon").mainTexture);
+			Host.Click("exit_uiwindow/full_group");
+			Assert.Contains("[Application] OpenURL: https://example.com/app1", GameStart.Log);
+		}
+
 		// Job 8: no closes the exit window, yes quits.
 		[Fact]
 		public void ExitPromptNoClosesYesQuits()
