@@ -120,21 +120,30 @@ namespace UnityEngine
 				if (v is Object && map.TryGetValue(v, out r)) result = r;
 				return true;
 			}
-			bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
-			if (!type.IsArray && !list) return false;
-			Type e = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-			if (!Copyable(e)) return false;
+			Type e = ListElementType(type);
+			if (e == null || !Copyable(e)) return false;
 			if (v == null) return true;
 			IList items = (IList)v;
-			IList copy = type.IsArray ? (IList)Array.CreateInstance(e, items.Count) : (IList)Activator.CreateInstance(type);
-			for (int i = 0; i < items.Count; i++)
-			{
-				object item;
-				CopyValue(e, items[i], map, out item);
-				if (type.IsArray) copy[i] = item; else copy.Add(item);
-			}
-			result = copy;
+			object[] copies = new object[items.Count];
+			for (int i = 0; i < copies.Length; i++) CopyValue(e, items[i], map, out copies[i]);
+			result = NewList(type, e, copies);
 			return true;
+		}
+
+		// The element type of T[] or List<T>; null for any other type.
+		internal static Type ListElementType(Type type)
+		{
+			if (type.IsArray) return type.GetElementType();
+			return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+		}
+
+		// A new T[] or List<T> (the given type, of that element type) holding the items in order.
+		internal static IList NewList(Type type, Type element, object[] items)
+		{
+			IList list = type.IsArray ? Array.CreateInstance(element, items.Length) : (IList)Activator.CreateInstance(type);
+			for (int i = 0; i < items.Length; i++)
+				if (type.IsArray) list[i] = items[i]; else list.Add(items[i]);
+			return list;
 		}
 	}
 }

@@ -94,11 +94,11 @@ namespace UnityEngine
 		// pairs of collider ids in contact after the last step
 		static HashSet<long> s_contacts = new HashSet<long>();
 
+		// FindObjectsOfType already keeps to live objects active in the hierarchy.
 		static List<Collider> LiveColliders()
 		{
-			List<Collider> list = new List<Collider>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
-				if (c != null && c.enabled && c.gameObject.activeInHierarchy) list.Add(c);
+			List<Collider> list = new List<Collider>(Object.FindObjectsOfType<Collider>());
+			list.RemoveAll(c => !c.enabled);
 			return list;
 		}
 
@@ -114,13 +114,14 @@ namespace UnityEngine
 		internal static void Simulate(float step)
 		{
 			List<Collider> colliders = LiveColliders();
+			List<Rigidbody> bodies = colliders.ConvertAll(c => c.attachedRigidbody);
 			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
 			{
-				if (body == null || body.isKinematic || !body.gameObject.activeInHierarchy) continue;
+				if (body.isKinematic) continue;
 				List<Collider> own = new List<Collider>();
 				List<Bounds> before = new List<Bounds>();
-				foreach (Collider c in colliders)
-					if (!c.isTrigger && c.attachedRigidbody == body) { own.Add(c); before.Add(c.bounds); }
+				for (int k = 0; k < colliders.Count; k++)
+					if (!colliders[k].isTrigger && bodies[k] == body) { own.Add(colliders[k]); before.Add(colliders[k].bounds); }
 
 				Vector3 accel = body.m_force / body.mass;
 				if (body.useGravity) accel += gravity;
@@ -134,10 +135,10 @@ namespace UnityEngine
 				for (int i = 0; i < own.Count; i++)
 				{
 					Bounds now = own[i].bounds;
-					foreach (Collider other in colliders)
+					for (int k = 0; k < colliders.Count; k++)
 					{
-						if (other.isTrigger || other.attachedRigidbody == body) continue;
-						Bounds b = other.bounds;
+						if (colliders[k].isTrigger || bodies[k] == body) continue;
+						Bounds b = colliders[k].bounds;
 						if (Overlap(now, b) && before[i].min.y >= b.max.y - kTouch)
 							lift = Math.Max(lift, b.max.y - now.min.y);
 					}
@@ -152,9 +153,7 @@ namespace UnityEngine
 			}
 
 			// Contacts: enter messages on the first overlap of a pair.
-			List<Bounds> boxes = new List<Bounds>();
-			List<Rigidbody> bodies = new List<Rigidbody>();
-			foreach (Collider c in colliders) { boxes.Add(c.bounds); bodies.Add(c.attachedRigidbody); }
+			List<Bounds> boxes = colliders.ConvertAll(c => c.bounds);
 			HashSet<long> contacts = new HashSet<long>();
 			List<Collider[]> entered = new List<Collider[]>();
 			for (int i = 0; i < colliders.Count; i++)

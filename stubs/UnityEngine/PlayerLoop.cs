@@ -118,14 +118,17 @@ namespace UnityEngine
 				if (t.gameObject.m_active_self && go.activeInHierarchy) Activate(t.gameObject);
 		}
 
+		// OnDisable to a script that was sent OnEnable.
+		static void Disable(Component c)
+		{
+			if (!c.m_enable_sent) return;
+			c.m_enable_sent = false;
+			Send(c, "OnDisable", null);
+		}
+
 		static void Deactivate(GameObject go)
 		{
-			foreach (Component c in go.m_components.ToArray())
-				if (c.m_enable_sent)
-				{
-					c.m_enable_sent = false;
-					Send(c, "OnDisable", null);
-				}
+			foreach (Component c in go.m_components.ToArray()) Disable(c);
 			StopRoutines(r => ReferenceEquals(r.owner.m_gameObject, go));
 			foreach (Transform t in go.transform.m_children.ToArray())
 				if (t.gameObject.m_active_self) Deactivate(t.gameObject);
@@ -142,15 +145,8 @@ namespace UnityEngine
 		internal static void EnabledChanged(Behaviour b)
 		{
 			if (!(b is MonoBehaviour) || b.m_gameObject == null || !b.m_gameObject.m_scene || b.m_destroyed) return;
-			if (b.m_enabled)
-			{
-				if (b.m_gameObject.activeInHierarchy) Wake(b);
-			}
-			else if (b.m_enable_sent)
-			{
-				b.m_enable_sent = false;
-				Send(b, "OnDisable", null);
-			}
+			if (!b.m_enabled) Disable(b);
+			else if (b.m_gameObject.activeInHierarchy) Wake(b);
 		}
 
 		static bool Live(MonoBehaviour mb) { return !mb.m_destroyed && mb.m_enabled && mb.m_gameObject.activeInHierarchy; }
@@ -334,11 +330,7 @@ namespace UnityEngine
 
 		static void DestroyComponent(Component c)
 		{
-			if (c.m_enable_sent)
-			{
-				c.m_enable_sent = false;
-				Send(c, "OnDisable", null);
-			}
+			Disable(c);
 			if (c.m_awoken) Send(c, "OnDestroy", null);
 			StopRoutines(r => r.owner == (object)c);
 			s_invokes.RemoveAll(i => i.owner == (object)c);

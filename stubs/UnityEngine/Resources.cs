@@ -37,7 +37,6 @@
  *       label | UILabel text="Play" depth=3
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -60,18 +59,21 @@ namespace UnityEngine
 			{
 				string file = Path.Combine(root, path + ext);
 				if (!File.Exists(file)) continue;
-				string name = Path.GetFileName(path);
-				byte[] bytes = File.ReadAllBytes(file);
 				if (ext == ".view") asset = new ViewReader(path).Read(File.ReadAllLines(file));
-				else if (ext == ".png")
+				else
 				{
-					Texture2D t = new Texture2D(2, 2);
-					t.LoadImage(bytes);
-					asset = t;
+					string name = Path.GetFileName(path);
+					byte[] bytes = File.ReadAllBytes(file);
+					if (ext == ".png")
+					{
+						Texture2D t = new Texture2D(2, 2);
+						t.LoadImage(bytes);
+						asset = t;
+					}
+					else if (ext == ".wav") asset = AudioClip.FromWav(name, bytes);
+					else asset = new TextAsset(bytes);
+					asset.name = name;
 				}
-				else if (ext == ".wav") asset = AudioClip.FromWav(name, bytes);
-				else asset = new TextAsset(bytes);
-				if (!(asset is GameObject)) asset.name = name;
 				s_cache[path] = asset;
 				return asset;
 			}
@@ -220,16 +222,8 @@ namespace UnityEngine
 			object Parse(Type type, string raw)
 			{
 				if (type == typeof(string)) return Unquote(raw);
-				bool list = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
-				if (type.IsArray || list)
-				{
-					Type e = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-					List<string> parts = SplitOutsideQuotes(raw, ';');
-					IList items = type.IsArray ? (IList)Array.CreateInstance(e, parts.Count) : (IList)Activator.CreateInstance(type);
-					for (int k = 0; k < parts.Count; k++)
-						if (type.IsArray) items[k] = Parse(e, parts[k]); else items.Add(Parse(e, parts[k]));
-					return items;
-				}
+				Type element = Object.ListElementType(type);
+				if (element != null) return Object.NewList(type, element, SplitOutsideQuotes(raw, ';').ConvertAll(p => Parse(element, p)).ToArray());
 				string v = Unquote(raw);
 				try
 				{
