@@ -19,6 +19,9 @@ public class MTMapWindowHandle : MTUIWindowRoot {
         if (WindowNeedTran.Count == 0)
         {
             GetAllTrans(needAddWidgetObj, ref WindowNeedTran);
+            mShipMove = GetTrans("ship").GetComponent<MTMoveTo>();
+            mShipMove.Init();
+            mLastStageNum = CConfiguration.GetConfigInt(ConfigurationNameType.CUR_STAGE_NUM);
 
             if (showWindow == false)
             {
@@ -113,6 +116,7 @@ public class MTMapWindowHandle : MTUIWindowRoot {
         int hold_num = CConfiguration.GetConfigInt(ConfigurationNameType.CUR_STAGE_NUM);
         if (hold_num != mLastStageNum)
         {
+            MoveToStage(mLastStageNum, hold_num);
             mLastStageNum = hold_num;
         }
 

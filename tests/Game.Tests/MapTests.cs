@@ -72,6 +72,25 @@ namespace Game.Tests
 			Assert.True(GameStart.IsShown(EnumUIWindow.main_uiwindow));
 		}
 
+		// Job 4: the ship stands on the current place and, after a level is passed, moves along the route to the next.
+		[Fact]
+		public void ShipMovesToCurrentPlace()
+		{
+			GameStart.Run();
+			Host.Click("main_uiwindow/play_button");
+			Transform ship = Host.Find("map_group/ship").transform;
+			Vector3 place1 = ship.position;
+			Assert.Equal(-320f, ship.localPosition.x, 2);
+			Host.Click("map_uiwindow/home_button");
+
+			CConfiguration.SetConfig(ConfigurationNameType.CUR_STAGE_NUM, 1);
+			Host.Click("main_uiwindow/play_button");
+			Host.Step(5);
+			Assert.True(ship.position.x > place1.x);
+			Host.Wait(3f);
+			Assert.Equal(-160f, ship.localPosition.x, 2);
+		}
+
 		// Job 13: SetWindowStatus loads a window under the UI panel on first use, once; GetUIWindow finds it.
 		[Fact]
 		public void WindowIsLoadedOnceOnFirstUse()
