@@ -116,11 +116,11 @@ namespace Game.Tests
 			Vector3[] forward = paths.GetNextPath(ship, first + new Vector3(0.05f, 0, 7));
 			Vector3[] back = paths.GetNextPath(ship, last);
 
-			Assert.Equal(100, forward.Length);
+			Assert.Equal(101, forward.Length);
 			Assert.Equal(first, forward[0]);
-			Assert.Equal(last, forward[99]);
+			Assert.Equal(last, forward[100]);
 			Assert.Equal(last, back[0]);
-			Assert.Equal(first, back[99]);
+			Assert.Equal(first, back[100]);
 			Assert.Null(paths.GetNextPath(ship, new Vector3(5, 5, 0)));
 		}
 
