@@ -189,6 +189,7 @@ public class MTUIController : MonoBehaviour {
 		Screen.sleepTimeout = int.MaxValue;	   //NEVER_SLEEP   
 
 		mcCurController							= this;
+		MTUIWindowRoot.mUiController			= this;
 
 		 // On iPhone the layout is picked from Screen.height: 1024 and 2048 select UI_IPAD, and
 		 // every other height falls back to UI_IPHONE4.

@@ -91,6 +91,29 @@ namespace Game.Tests
 			Assert.Equal(-160f, ship.localPosition.x, 2);
 		}
 
+		// Job 13: a window's logic request runs the success callback after a good request, the failure one after a failed one.
+		[Fact]
+		public void LogicRequestCallsBackByLastResult()
+		{
+			System.IO.Directory.CreateDirectory(GameStart.AdServerPath);
+			System.IO.File.WriteAllText(GameStart.AdServerPath + "ad_json", "{\"apps\":[]}");
+			GameStart.Run();
+			CAdData.RequestData();
+			Host.Wait(1f);
+			MTUIWindowRoot main = MTUIController.GetUIWindow(EnumUIWindow.main_uiwindow).GetComponent<MTUIWindowRoot>();
+			string got = "";
+			main.UILogicMutual(() => got += "ok ", default(MutualType), "a&b", () => got += "failed ");
+			Host.Step();
+
+			CNet.m_server_url = "file:///no_such_folder/";
+			CAdData.RequestData();
+			Host.Wait(1f);
+			main.UILogicMutual(() => got += "ok ", default(MutualType), "a&b", () => got += "failed ");
+			Host.Step();
+
+			Assert.Equal("ok failed ", got);
+		}
+
 		// Job 13: SetWindowStatus loads a window under the UI panel on first use, once; GetUIWindow finds it.
 		[Fact]
 		public void WindowIsLoadedOnceOnFirstUse()
