@@ -35,6 +35,12 @@ public class GamePlay : MonoBehaviour
 		{
 			if (value != GameState.Ready)
 			{
+				// Leaving a round that plays stops the runner, with no result.
+				if (value == GameState.GameOver && mState == GameState.Playing)
+				{
+					mBean.Reset();
+					mBarrier.Reset();
+				}
 				mState = value;
 				return;
 			}
@@ -66,7 +72,9 @@ public class GamePlay : MonoBehaviour
 		if (mState != GameState.Playing)
 			return;
 		MissionManager.Instance.AddPoints(score);
-		MTGameWindowHandle.Instance.ShowScore(MissionManager.Instance.missionScores);
+		MTGameWindowHandle window = MTGameWindowHandle.Instance;
+		window.SetUILabel(window.GetTrans(window.GetTrans("banner_group"), "score_num"), MissionManager.Instance.GetScore());
+		window.ShowScore(MissionManager.Instance.missionScores);
 	}
 
 	public void AddStar(int star)

@@ -67,6 +67,8 @@ public class MTDayBonusWindowHandle : MTUIWindowRoot
         }
         else if (obj.name.Contains("buy_btn"))
         {
+            InitWindow(false);
+            MTUIController.SetWindowStatus(EnumUIWindow.iap_uiwindow, true, 0);
         }
     }
 

@@ -154,6 +154,7 @@ public class MTExitWindowHandle : MTUIWindowRoot
         if(!hasFull)
         {
             NGUITools.SetActive(GetTrans("full_group"), false);
+            NGUITools.SetActive(GetTrans("recommend_root"), true);
             // The top game doesn't count toward the grid, so the frame is drawn for list.Count - 1
             // apps.
             SetupInnerFrame(list.Count - 1, GetTrans("frame_parent"));

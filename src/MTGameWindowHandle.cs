@@ -650,6 +650,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 				
 				
 				GetTrans(targetTran, "check").active = false;
+				GetTrans(targetTran, "left_num").active = true;
 				//显示剩余数目和进度
 				
 				SetUILabel(GetTrans(targetTran, "left_num"), maxAmount);

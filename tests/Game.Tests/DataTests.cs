@@ -111,7 +111,7 @@ namespace Game.Tests
 			Assert.True(paths.ReadPath("path"));
 			Assert.False(paths.ReadPath("no_such_path"));
 			Transform ship = new GameObject("ship").transform;
-			Vector3 first = new Vector3(-1, 0.5625f, 0), last = new Vector3(11, -0.5625f, 0);
+			Vector3 first = new Vector3(-1, 0.5625f, 0), last = new Vector3(-1, -0.5625f, 0);
 
 			Vector3[] forward = paths.GetNextPath(ship, first + new Vector3(0.05f, 0, 7));
 			Vector3[] back = paths.GetNextPath(ship, last);

@@ -83,6 +83,8 @@ namespace Game.Tests
 			WinRound(5);
 			Assert.True(Part("top_group/banner_group/star_group/star2").gameObject.activeSelf);
 			Assert.False(Part("top_group/banner_group/star_group/star3").gameObject.activeSelf);
+			Assert.Equal("5", Part("top_group/banner_group/score_num").GetComponent<UILabel>().text);
+			Assert.False(Part("top_group/banner_group/grid/need1/left_num").gameObject.activeSelf);
 
 			Assert.Equal(GameState.GameOver, GamePlay.Instance.currentState);
 			Assert.True(Plays("result_group", "win_get_in"));
@@ -97,6 +99,11 @@ namespace Game.Tests
 			Host.Click("share_button");
 			Host.Wait(0.2f);
 			Assert.Contains("[Share] " + CProtocol.m_response_directory + "jietu.JPG I cleared level 1 with a score of 5!", GameStart.Log);
+
+			// Again starts with the banner's stars off and the goal's count shown.
+			Host.Click("result_again_button");
+			Assert.False(Part("top_group/banner_group/star_group/star2").gameObject.activeSelf);
+			Assert.True(Part("top_group/banner_group/grid/need1/left_num").gameObject.activeSelf);
 		}
 
 		// Job 5: moves_button spends a stored moves prop for 5 more moves, or opens the shop on the props tab.
@@ -112,7 +119,7 @@ namespace Game.Tests
 			bool used = stored > 0;
 			Assert.Equal(used ? 25 : 20, LevelData.limitAmount);
 			Assert.Equal(0, CConfiguration.GetConfigInt(ConfigurationNameType.MOVES_NUM));
-			Assert.Equal(used ? "25" : "20", Part("goal_group/moves_group/moves_num").GetComponent<UILabel>().text);
+			Assert.Equal(used ? "25" : "20", Part("top_group/banner_group/moves_group/moves_num").GetComponent<UILabel>().text);
 			Assert.Equal(!used, GameStart.IsShown(EnumUIWindow.iap_uiwindow));
 			if (!used)
 			{
@@ -152,6 +159,13 @@ namespace Game.Tests
 			Assert.Equal(GameState.GameOver, GamePlay.Instance.currentState);
 			Assert.False(GameStart.IsShown(EnumUIWindow.game_uiwindow));
 			Assert.True(GameStart.IsShown(EnumUIWindow.map_uiwindow));
+
+			// The round stopped: opened again, nothing runs before start.
+			Host.Click("group1/map_place1");
+			float x = Barrier(1).localPosition.x;
+			Host.Wait(1f);
+			Assert.Equal(x, Barrier(1).localPosition.x);
+			Assert.True(Bean.GetComponent<Rigidbody>().isKinematic);
 		}
 
 		// Job 6: the bean runs, jumps over a barrier for a point, picks up the star behind it for a coin, and the

@@ -72,23 +72,26 @@ namespace Game.Tests
 			Assert.True(GameStart.IsShown(EnumUIWindow.main_uiwindow));
 		}
 
-		// Job 4: the ship stands on the current place and, after a level is passed, moves along the route to the next.
+		// Job 4: the ship stands on the current place of the page shown (group 2 for level 26) and, after a level is
+		// passed, moves along the route to the next.
 		[Fact]
 		public void ShipMovesToCurrentPlace()
 		{
 			GameStart.Run();
+			CConfiguration.SetConfig(ConfigurationNameType.CUR_STAGE_NUM, 25);
 			Host.Click("main_uiwindow/play_button");
 			Transform ship = Host.Find("map_group/ship").transform;
-			Vector3 place1 = ship.position;
-			Assert.Equal(-320f, ship.localPosition.x, 2);
+			Vector3 place26 = ship.position;
+			Assert.Equal(Host.Find("group2/map_place6").transform.position.x, place26.x, 3);
+			Assert.Equal(Host.Find("group2/map_place6").transform.position.y, place26.y, 3);
 			Host.Click("map_uiwindow/home_button");
 
-			CConfiguration.SetConfig(ConfigurationNameType.CUR_STAGE_NUM, 1);
+			CConfiguration.SetConfig(ConfigurationNameType.CUR_STAGE_NUM, 26);
 			Host.Click("main_uiwindow/play_button");
 			Host.Step(5);
-			Assert.True(ship.position.x > place1.x);
+			Assert.True(ship.position.x < place26.x);
 			Host.Wait(3f);
-			Assert.Equal(-160f, ship.localPosition.x, 2);
+			Assert.Equal(160f, ship.localPosition.x, 2);
 		}
 
 		// Job 13: a window's logic request runs the success callback after a good request, the failure one after a failed one.

@@ -137,15 +137,19 @@ namespace Game.Tests
 			Assert.Equal(Host.Find("day_group/day" + shownDay).transform.localPosition, Host.Find("day_group/choose").transform.localPosition);
 		}
 
-		// Job 3: close_button hides the bonus window.
-		[Fact]
-		public void DailyBonusCloseButtonHidesIt()
+		// Job 3: close_button hides the bonus window; buy_btn hides it and opens the shop on the coin tab.
+		[Theory]
+		[InlineData("close_button", false)]
+		[InlineData("buy_btn", true)]
+		public void DailyBonusButtonsHideIt(string button, bool shop)
 		{
 			GameStart.Run();
 
-			Assert.True(Host.Click("purchase_group/close_button"));
+			Assert.True(Host.Click("purchase_group/" + button));
 
 			Assert.False(GameStart.IsShown(EnumUIWindow.dailybonus_uiwindow));
+			Assert.Equal(shop, GameStart.IsShown(EnumUIWindow.iap_uiwindow));
+			Assert.Equal(shop, Host.Find("coin_root") != null);
 		}
 
 		// Job 3: the end of the bonus_in_out animation closes the window a second later.
@@ -187,13 +191,15 @@ namespace Game.Tests
 		}
 
 		// Job 8: a first app with its full image on disk is shown full size in place of the list; a click opens it.
+		// The next opening, led by an app without one, shows the top game and the list again.
 		[Fact]
 		public void ExitPromptShowsFullImageOfFirstApp()
 		{
 			GameStart.Run();
 			GiveAds(2);
 			File.WriteAllBytes(CAdData.m_response_directory + "201.png", new Texture2D(4, 4).EncodeToPNG());
-			CAdData.LoadData(CAdData.sData.ToString().Replace("\"full_id\":0", "\"full_id\":201").Replace("\"show_full\":0", "\"show_full\":1"));
+			CAdData.LoadData(CAdData.sData.ToString().Replace("\"full_id\":0", "\"full_id\":201")
+				.Replace("\"show_full\":0,\"name\":\"App1\"", "\"show_full\":1,\"name\":\"App1\""));
 
 			Escape();
 			Host.Step(2);
@@ -202,6 +208,11 @@ namespace Game.Tests
 			Assert.NotNull(GameStart.Label<UITexture>("full_group/icon").mainTexture);
 			Host.Click("exit_uiwindow/full_group");
 			Assert.Contains("[Application] OpenURL: https://example.com/app1", GameStart.Log);
+
+			Host.Click("exit_uiwindow/no_button");
+			Escape();
+			Assert.Null(Host.Find("full_group"));
+			Assert.Equal("App2", GameStart.Label<UILabel>("recommend_root/recommend_name").text);
 		}
 
 		// Job 8: no closes the exit window, yes quits.
