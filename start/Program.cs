@@ -11,7 +11,7 @@ public static class Program
 	{
 		string data_path = Path.GetFullPath(args.Length > 0 ? args[0] : "data");
 		Directory.CreateDirectory(data_path);
-		Host.Reset(data_path);
+		Host.Reset(data_path, args.Length > 1 ? Enum.Parse<RuntimePlatform>(args[1]) : RuntimePlatform.LinuxPlayer);
 		Host.CreateStartObject("GameStart", typeof(MTUIController), typeof(MTLoginWindowHandle), typeof(CTimer),
 			typeof(CUmeng), typeof(admob), typeof(GopDispose));
 		Host.Wait(1f);
@@ -44,6 +44,12 @@ public static class Program
 			case "wait":
 				Host.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
 				break;
+			case "pause":
+				Host.Pause(true);
+				Host.Skip(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				Host.Pause(false);
+				Host.Step();
+				break;
 			case "show":
 				Console.Write(Show());
 				break;
@@ -51,7 +57,7 @@ public static class Program
 				Host.Quit();
 				return 0;
 			default:
-				Console.WriteLine("[start] commands: click NAME, press NAME, tap, key escape, wait SECONDS, show, quit");
+				Console.WriteLine("[start] commands: click NAME, press NAME, tap, key escape, wait SECONDS, pause SECONDS, show, quit");
 				break;
 			}
 		}
@@ -59,7 +65,7 @@ public static class Program
 		return 0;
 	}
 
-	// The look at the screen: every active window with its active objects, label texts and sprite names.
+	// The look at the screen: every active window with its active objects, label texts, sprite and texture names.
 	static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -83,6 +89,8 @@ public static class Program
 		if (label != null) sb.Append(" label=\"").Append(label.text).Append('"');
 		UISprite sprite = trans.GetComponent<UISprite>();
 		if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+		UITexture texture = trans.GetComponent<UITexture>();
+		if (texture != null && texture.mainTexture != null) sb.Append(" texture=").Append(texture.mainTexture.name);
 		sb.AppendLine();
 		foreach (Transform child in trans)
 		{

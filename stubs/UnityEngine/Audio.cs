@@ -52,6 +52,10 @@ namespace UnityEngine
 			Debug.Log("[Audio] play " + clip.name);
 		}
 
-		public void Stop() { m_playing = false; }
+		public void Stop()
+		{
+			if (isPlaying) Debug.Log("[Audio] stop " + clip.name);
+			m_playing = false;
+		}
 	}
 }

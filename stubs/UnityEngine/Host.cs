@@ -10,14 +10,16 @@ namespace UnityEngine
 		public static float FrameTime = 1f / 30f;
 
 		// Destroys every scene object (OnDisable/OnDestroy sent), clears input, pending invokes, coroutines
-		// and destroys and the Resources cache, sets Application.persistentDataPath. The clock keeps running.
-		public static void Reset(string persistentDataPath)
+		// and destroys and the Resources cache, sets Application.persistentDataPath and Application.platform. The clock
+		// keeps running.
+		public static void Reset(string persistentDataPath, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
 		{
 			PlayerLoop.Reset();
 			Input.Clear();
 			Resources.Clear();
 			Time.timeScale = 1f;
 			Application.persistentDataPath = persistentDataPath;
+			Application.platform = platform;
 		}
 
 		// A scene object with these components added in order (each gets Awake and OnEnable at once).

@@ -31,7 +31,8 @@ namespace UnityEngine
 	{
 		static string s_persistent = Path.Combine(Path.GetTempPath(), "unity_stand_in");
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		// Set by Host; the editor unless the host gives another.
+		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.LinuxPlayer;
 
 		// Set by Host; the folder is created when set.
 		public static string persistentDataPath

@@ -25,9 +25,9 @@ namespace Game.Tests
 		/// <summary>
 		/// A new start of the game. fresh clears the saved settings and files first, as on a first install.
 		/// </summary>
-		public static GameObject Run(bool fresh = true)
+		public static GameObject Run(bool fresh = true, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
 		{
-			Host.Reset(DataPath);
+			Host.Reset(DataPath, platform);
 			if (fresh)
 			{
 				PlayerPrefs.DeleteAll();

@@ -16,5 +16,20 @@ namespace Game.Tests
 			Assert.True(GameStart.IsShown(EnumUIWindow.dailybonus_uiwindow));
 			Assert.False(MTProtocol.Constants.WITH_ADMOB);
 		}
+
+		// Jobs 1 and 2 on an iPhone (a device build keeps WITH_ADMOB): Game Center login, the main window's
+		// banner, and the store buttons open the Apple store page.
+		[Fact]
+		public void IPhoneLogsInToGameCenterShowsBannerAndOpensAppleStore()
+		{
+			MTProtocol.Constants.WITH_ADMOB = true;
+			GameStart.Run(platform: RuntimePlatform.IPhonePlayer);
+			Host.Click("main_uiwindow/rate_button");
+			MTProtocol.Constants.WITH_ADMOB = false;
+
+			Assert.Contains("[GameCenter] LogIn", GameStart.Log);
+			Assert.Contains("[AdMob] banner show", GameStart.Log);
+			Assert.Contains("[Application] OpenURL: https://apps.apple.com/", GameStart.Log);
+		}
 	}
 }
