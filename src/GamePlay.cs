@@ -101,8 +101,6 @@ public class GamePlay : MonoBehaviour
 		MTGameWindowHandle window = MTGameWindowHandle.Instance;
 		Transform movesNum = window.GetTrans(window.GetTrans("moves_group"), "moves_num");
 		window.SetUILabel(movesNum, LevelData.limitAmount);
-		if (movesNum.animation != null)
-			movesNum.animation.Play();
 	}
 
 	private void FindRunner()

@@ -46,7 +46,7 @@ public static class LevelData
 	public static List<Mission> GetLevelMission(int level)
 	{
 		Load();
-		sCurLevel = sLevels[Mathf.Clamp(level, 1, sLevels.Count) - 1];
+		sCurLevel = sLevels[level - 1];
 
 		List<Mission> missions = new List<Mission>();
 		for (int i = 0; i < sCurLevel.missions.Count; i++)

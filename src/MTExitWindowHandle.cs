@@ -115,7 +115,7 @@ public class MTExitWindowHandle : MTUIWindowRoot
         StopAllCoroutines();
         list = CAdData.GetAdItems(false);
         List<Transform> lineChildTransList = new List<Transform>();
-        mAppItemPool.GopInstantiate(Mathf.Max(list.Count - 1, 0), ref lineChildTransList);
+        mAppItemPool.GopInstantiate(list.Count - 1, ref lineChildTransList);
         bool hasFull = false;
 
         for (int i = 0; i < list.Count; i++)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,8 +7,6 @@ public class Map : MonoBehaviour
 {
 	public static Map Instance = null;
 
-	public List<Item> items = new List<Item>();
-
 	void Awake()
 	{
 		Instance = this;
@@ -17,6 +14,5 @@ public class Map : MonoBehaviour
 
 	public void RemoveMap()
 	{
-		items.Clear();
 	}
 }

@@ -23,7 +23,7 @@ namespace MTProtocol
             if (sDocument == null)
             {
                 TextAsset text = Resources.Load("config/document") as TextAsset;
-                sDocument = JsonMapper.ToObject(text != null ? text.text : "{}");
+                sDocument = JsonMapper.ToObject(text.text);
             }
             return sDocument;
         }

@@ -35,11 +35,6 @@ namespace MTProtocol
         {
             List<IapProduct> list = new List<IapProduct>();
             TextAsset text = Resources.Load("config/iap") as TextAsset;
-            if (text == null)
-            {
-                CDebug.LogError("[CIap] config/iap not found");
-                return list;
-            }
             JsonData products = JsonMapper.ToObject(text.text)["products"];
             for (int i = 0; i < products.Count; i++)
             {

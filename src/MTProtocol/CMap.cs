@@ -56,13 +56,9 @@ namespace MTProtocol
             return list;
         }
 
-        // The place at index (0-based), or null outside 0..99.
+        // The place at index (0-based).
         public static MapPlace GetMapPlace(int index)
         {
-            if (index < 0 || index >= PLACE_NUM)
-            {
-                return null;
-            }
             return GetMapPlaceInfo()[index];
         }
 
@@ -70,10 +66,6 @@ namespace MTProtocol
         // counts as played from then on.
         public static void SetMapPlace(MapPlace place)
         {
-            if (place == null || place.m_place_id < 0 || place.m_place_id >= PLACE_NUM)
-            {
-                return;
-            }
             List<MapPlace> list = GetMapPlaceInfo();
             MapPlace saved = list[place.m_place_id];
             saved.m_status = place.m_status;

@@ -31,8 +31,8 @@ namespace MTProtocol
         private const int ERR_NO_SERVER = 1;
         private const int ERR_NETWORK = 2;
 
-        // The server's base URL, ending in "/". Read from the Resources text file config/server
-        // when first needed while it is null; a test may set it to point elsewhere.
+        // The server's base URL, ending in "/": the server setting, read from the Resources text
+        // file config/server when first needed while it is null.
         public static string m_server_url = null;
 
         private static Queue<CNetParam> sRequests = new Queue<CNetParam>();
@@ -50,10 +50,7 @@ namespace MTProtocol
 
         public static void Request(CNetParam param)
         {
-            if (param != null)
-            {
-                sRequests.Enqueue(param);
-            }
+            sRequests.Enqueue(param);
         }
 
         // The next queued request, taken out of the queue; null when none is left.

@@ -1,5 +1,4 @@
 // The maker's library (MTProtocol): CProtocol, the library's start (response folder, cross-promotion data).
-using System.IO;
 using UnityEngine;
 
 namespace MTProtocol
@@ -13,10 +12,6 @@ namespace MTProtocol
         public static int Initialize()
         {
             m_response_directory = Application.persistentDataPath + "/";
-            if (!Directory.Exists(m_response_directory))
-            {
-                Directory.CreateDirectory(m_response_directory);
-            }
             CAdData.Initialize();
             return 0;
         }

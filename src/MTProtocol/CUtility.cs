@@ -24,23 +24,13 @@ namespace MTProtocol
             return (time.Ticks - sEpoch.Ticks) / TimeSpan.TicksPerSecond;
         }
 
-        // The file's text, or an empty string when it does not exist.
         public static string LoadFile(string path)
         {
-            if (!File.Exists(path))
-            {
-                return string.Empty;
-            }
             return File.ReadAllText(path, Encoding.UTF8);
         }
 
         public static void SaveFile(string path, string content)
         {
-            string dir = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
-            {
-                Directory.CreateDirectory(dir);
-            }
             File.WriteAllText(path, content, Encoding.UTF8);
         }
 

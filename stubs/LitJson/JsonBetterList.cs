@@ -12,7 +12,6 @@ namespace LitJson
         public T this[int index]
         {
             get { return m_items[index]; }
-            set { m_items[index] = value; }
         }
 
         public void Add(T item)

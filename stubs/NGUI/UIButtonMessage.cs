@@ -1,28 +1,14 @@
-// Stand-in for NGUI 2: UIButtonMessage, sends a message to a target when the button is clicked or pressed.
+// Stand-in for NGUI 2: UIButtonMessage, sends a message to a target when the button is clicked.
 using UnityEngine;
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger
-	{
-		OnClick,
-		OnPress,
-		OnRelease,
-	}
-
 	public GameObject target;
 	public string functionName;
-	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
-
-	void OnPress(bool isPressed)
-	{
-		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-	}
 
 	void OnClick()
 	{
-		if (enabled && trigger == Trigger.OnClick) Send();
+		if (enabled) Send();
 	}
 
 	/// <summary>
@@ -32,16 +18,6 @@ public class UIButtonMessage : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		GameObject go = (target != null) ? target : gameObject;
-
-		if (includeChildren)
-		{
-			Transform[] all = go.GetComponentsInChildren<Transform>();
-			for (int i = 0; i < all.Length; ++i)
-				all[i].gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
-		else
-		{
-			go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
+		go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -7,8 +7,6 @@ public class UIGrid : MonoBehaviour
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public int maxPerLine = 0;
-	public bool sorted = false;
-	public bool hideInactive = true;
 	public bool repositionNow = false;
 
 	void Start()
@@ -27,7 +25,7 @@ public class UIGrid : MonoBehaviour
 
 	/// <summary>
 	/// Child k goes to column k % maxPerLine, row k / maxPerLine (one row when maxPerLine is 0),
-	/// rows going down; inactive children are skipped when hideInactive; z is kept.
+	/// rows going down; inactive children are skipped; z is kept.
 	/// </summary>
 	public void Reposition()
 	{
@@ -36,9 +34,8 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < t.childCount; ++i)
 		{
 			Transform child = t.GetChild(i);
-			if (!hideInactive || child.gameObject.activeSelf) children.Add(child);
+			if (child.gameObject.activeSelf) children.Add(child);
 		}
-		if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 
 		int x = 0;
 		int y = 0;

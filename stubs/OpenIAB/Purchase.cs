@@ -10,7 +10,8 @@ namespace OnePF
             Sku = sku;
         }
 
-        // As in the plugin: a purchase made by hand for a sku (never a paid one).
+        // As in the plugin: a purchase for a sku. The store's paid purchases are made with it; one made
+        // anywhere else is not paid, and consumeProduct refuses it.
         public static Purchase CreateFromSku(string sku)
         {
             return new Purchase(sku);

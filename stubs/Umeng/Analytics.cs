@@ -1,4 +1,4 @@
-// Stand-in for the Umeng analytics Unity plugin: Umeng.Analytics and Umeng.GA, logging each call and keeping the last ones.
+// Stand-in for the Umeng analytics Unity plugin: Umeng.Analytics and Umeng.GA, logging and keeping each call.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,16 +6,13 @@ namespace Umeng
 {
     public class Analytics
     {
-        private const int MAX_EVENTS = 100;
-
-        // The last calls sent, oldest first, as "<call> <args>" (e.g. "Event purchase failed:x").
+        // The calls sent, oldest first, as "<call> <args>" (e.g. "Event purchase failed:x").
         public static List<string> Events = new List<string>();
 
         protected static void Send(string call)
         {
             Debug.Log("[Umeng] " + call);
             Events.Add(call);
-            if (Events.Count > MAX_EVENTS) Events.RemoveAt(0);
         }
 
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId)

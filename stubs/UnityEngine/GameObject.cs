@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool m_scene;		// a scene object (gets lifecycle messages), not an asset
 		Transform m_transform;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject(string name) : this(name, true) { PlayerLoop.Register(this); }
 

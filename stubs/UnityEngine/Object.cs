@@ -72,7 +72,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name, true);
 			go.m_active_self = src.m_active_self;
 			go.layer = src.layer;
-			go.tag = src.tag;
 			Transform t = go.transform, st = src.transform;
 			t.m_position = st.m_position;
 			t.m_rotation = st.m_rotation;

@@ -11,18 +11,18 @@
  * at indent 0. Blank lines and lines starting with '#' are skipped. A line:
  *     <name>[!] [key=value ...] [| <Component> [field=value ...]] [| <Component> ...]
  *   '!' right after the name: the object is inactive (activeSelf false); without it the object is active.
- *   Object keys: pos=x,y,z (localPosition)  scale=x,y,z (localScale)  rot=x,y,z (localEulerAngles)
- *     layer=N  tag=T  from=<resource path>: the object starts as a copy of that view's root, with its
- *     components and children; the line's name, keys, components and children then apply on top: a listed
- *     component type the copy already has gets its fields set (else it is added), and a child line
- *     without from= whose name matches a child of the copy applies on top of that child.
+ *   Object keys: pos=x,y,z (localPosition)  scale=x,y,z (localScale)  from=<resource path>: the object
+ *     starts as a copy of that view's root, with its components and children; the line's name, keys,
+ *     components and children then apply on top: a listed component type the copy already has gets its
+ *     fields set (else it is added), and a child line without from= whose name matches a child of the
+ *     copy applies on top of that child.
  *   ' | ' separates components, given by short class name (game types in the global namespace first,
  *     then UnityEngine, then other namespaces). Transform is implicit and never listed.
  *   field=value: a field or settable property of that name, any access modifier, on the type or its bases.
  *     Values are set after the whole view is built, parsed by the member's type:
  *     string: the token, or "quoted text with spaces" (\" and \n escapes; quotes work in any value)
  *     int, long, float, double, bool: invariant culture; enums by member name
- *     Vector2/3/4, Color, Rect (any struct with a constructor of N floats): comma-separated numbers 1,2,3
+ *     Vector2/3, Color, Rect (any struct with a constructor of N floats): comma-separated numbers 1,2,3
  *     @ is the view's root, @a/b/c a path below it (child names joined by '/'): a GameObject member gets
  *       that object, Transform its transform, another Component type GetComponent of that type on it
  *     $path: Resources.Load(path); a Component-typed member gets GetComponent of that type on the loaded
@@ -157,9 +157,6 @@ namespace UnityEngine
 					{
 						case "pos": go.transform.m_position = (Vector3)Parse(typeof(Vector3), value); break;
 						case "scale": go.transform.m_scale = (Vector3)Parse(typeof(Vector3), value); break;
-						case "rot": go.transform.localEulerAngles = (Vector3)Parse(typeof(Vector3), value); break;
-						case "layer": go.layer = (int)Parse(typeof(int), value); break;
-						case "tag": go.tag = Unquote(value); break;
 						case "from": break;
 						default: throw Error("unknown object key " + key);
 					}

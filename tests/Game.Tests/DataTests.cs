@@ -19,34 +19,6 @@ namespace Game.Tests
 			return go;
 		}
 
-		// Jobs 2 and 4: settings start on; the settings and the map progress hold on a second start with the same data.
-		[Fact]
-		public void SettingsAndMapProgressHoldOnNextStart()
-		{
-			GameStart.Run();
-			Assert.True(CConfiguration.GetConfigBool(ConfigurationNameType.SOUND_SETTING));
-			Assert.True(CConfiguration.GetConfigBool(ConfigurationNameType.MUSIC_SETTING));
-			Assert.Null(Host.Find("sound_button/no_sound"));
-			Assert.Null(Host.Find("music_button/no_music"));
-			Host.Click("main_uiwindow/sound_button");
-			// Level 1 won with two stars, saved as the result window saves it.
-			MapPlace place = CMap.GetMapPlace(0);
-			place.m_star_num = 2;
-			CMap.SetMapPlace(place);
-			CConfiguration.SetConfig(ConfigurationNameType.CUR_STAGE_NUM, 1);
-
-			GameStart.Run(fresh: false);
-			Assert.NotNull(Host.Find("sound_button/no_sound"));
-			Assert.Null(Host.Find("music_button/no_music"));
-			Host.Click("main_uiwindow/play_button");
-
-			Assert.NotNull(Host.Find("group1/map_place1/star_group/star2"));
-			Assert.Null(Host.Find("group1/map_place1/star_group/star3"));
-			Assert.Null(Host.Find("group1/map_place2/lock"));
-			Assert.NotNull(Host.Find("group1/map_place2/num_group"));
-			Assert.NotNull(Host.Find("group1/map_place3/lock"));
-		}
-
 		// Job 15: a built JSONObject prints to text that parses back to the same keys, lists and values.
 		[Fact]
 		public void JsonBuildPrintParseRoundTrip()

@@ -222,20 +222,26 @@ namespace Game.Tests
 			GameStart.Run();
 			int mark = GameStart.Log.Length;
 			Constants.WITH_ADMOB = true;
-			new GameObject("ads").AddComponent<admob>();
-			Host.Click("play_button");
-			Host.Click("group1/map_place1");
-			Assert.Contains("[AdMob] new banner", GameStart.Log.Substring(mark));
-			Assert.Contains("[AdMob] banner show", GameStart.Log.Substring(mark));
-
-			for (int i = 0; i < 3; i++)
+			try
 			{
-				Assert.DoesNotContain("[AdMob] interstitial show", GameStart.Log);
-				StartRound(i == 0 ? "mission_start_button" : "failed_again_button");
-				RunToEnd();
-				Host.Step(3);
+				new GameObject("ads").AddComponent<admob>();
+				Host.Click("play_button");
+				Host.Click("group1/map_place1");
+				Assert.Contains("[AdMob] new banner", GameStart.Log.Substring(mark));
+				Assert.Contains("[AdMob] banner show", GameStart.Log.Substring(mark));
+
+				for (int i = 0; i < 3; i++)
+				{
+					Assert.DoesNotContain("[AdMob] interstitial show", GameStart.Log);
+					StartRound(i == 0 ? "mission_start_button" : "failed_again_button");
+					RunToEnd();
+					Host.Step(3);
+				}
 			}
-			Constants.WITH_ADMOB = false;
+			finally
+			{
+				Constants.WITH_ADMOB = false;
+			}
 			string shown = GameStart.Log.Substring(GameStart.Log.IndexOf("[AdMob] interstitial show"));
 			Assert.Contains("[AdMob] interstitial closed", shown);
 			Assert.Contains("[AdMob] interstitial loaded", shown);
