@@ -35,7 +35,7 @@ public class GamePlay : MonoBehaviour
 		{
 			if (value != GameState.Ready)
 			{
-				// Leaving a round that plays stops the runner, with no result.
+				// Game over in a round that plays stops the runner; only GameOverTrigger then shows a result.
 				if (value == GameState.GameOver && mState == GameState.Playing)
 				{
 					mBean.Reset();
@@ -87,9 +87,7 @@ public class GamePlay : MonoBehaviour
 	{
 		if (mState != GameState.Playing)
 			return;
-		mBean.Reset();
-		mBarrier.Reset();
-		mState = GameState.GameOver;
+		currentState = GameState.GameOver;
 
 		List<Mission> missionScores = MissionManager.Instance.missionScores;
 		bool win = true;
