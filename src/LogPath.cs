@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 
@@ -121,9 +122,9 @@ public class LogPath
                 {
                     // A node whose coordinates fail to parse becomes the origin, but a failure
                     // after x or y is set still discards those values.
-                    zero.x = float.Parse((string)data2[i]["nodes"][j]["x"]);
-                    zero.y = float.Parse((string)data2[i]["nodes"][j]["y"]);
-                    zero.z = float.Parse((string)data2[i]["nodes"][j]["z"]);
+                    zero.x = float.Parse((string)data2[i]["nodes"][j]["x"], CultureInfo.InvariantCulture);
+                    zero.y = float.Parse((string)data2[i]["nodes"][j]["y"], CultureInfo.InvariantCulture);
+                    zero.z = float.Parse((string)data2[i]["nodes"][j]["z"], CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
@@ -179,11 +180,9 @@ public class LogPath
             for (int i = 0; i < pair.Value.nodes.Count; i++)
             {
                 JsonData item = new JsonData();
-                // The "#.###" format gives an empty string for 0, which float.Parse rejects, so on
-                // reload such a node becomes the origin.
-                item["x"] = pair.Value.nodes[i].x.ToString("#.###");
-                item["y"] = pair.Value.nodes[i].y.ToString("#.###");
-                item["z"] = pair.Value.nodes[i].z.ToString();
+                item["x"] = pair.Value.nodes[i].x.ToString("0.###", CultureInfo.InvariantCulture);
+                item["y"] = pair.Value.nodes[i].y.ToString("0.###", CultureInfo.InvariantCulture);
+                item["z"] = pair.Value.nodes[i].z.ToString(CultureInfo.InvariantCulture);
                 data4.Add(item);
             }
             data3["nodes"] = data4;

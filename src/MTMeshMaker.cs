@@ -13,7 +13,8 @@ public class MTMeshMaker : MonoBehaviour {
     public float width {
         set {
             _width = value;
-            
+            // Builds the quad again, so a size set after OnEnable reaches the mesh.
+            OnEnable();
         } get {
             return _width;
         }
@@ -22,7 +23,8 @@ public class MTMeshMaker : MonoBehaviour {
     public float height {
         set {
             _heitht = value;
-            
+            // Builds the quad again, so a size set after OnEnable reaches the mesh.
+            OnEnable();
         } get {
             return _heitht;
         }
@@ -33,7 +35,8 @@ public class MTMeshMaker : MonoBehaviour {
 		_meshFilter = GetComponent<MeshFilter> ();
 		_meshFilter = _meshFilter == null ? gameObject.AddComponent<MeshFilter>() : _meshFilter;
 
-        _mesh = new Mesh();
+        // The mesh of an earlier enable is reused, so no old mesh is left behind.
+        _mesh = _mesh == null ? new Mesh() : _mesh;
         _meshFilter.mesh = _mesh;
 
         Vector3[] vertices = new Vector3[4];

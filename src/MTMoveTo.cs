@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 
@@ -53,9 +54,9 @@ public class MTMoveTo : MonoBehaviour
             {
                 try
                 {
-                    zero.x = float.Parse((string)data2[i]["nodes"][j]["x"]);
-                    zero.y = float.Parse((string)data2[i]["nodes"][j]["y"]);
-                    zero.z = float.Parse((string)data2[i]["nodes"][j]["z"]);
+                    zero.x = float.Parse((string)data2[i]["nodes"][j]["x"], CultureInfo.InvariantCulture);
+                    zero.y = float.Parse((string)data2[i]["nodes"][j]["y"], CultureInfo.InvariantCulture);
+                    zero.z = float.Parse((string)data2[i]["nodes"][j]["z"], CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {

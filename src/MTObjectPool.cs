@@ -66,9 +66,9 @@ public class MTObjectPool<K, T>
 
     public void AddObject(K cur_key, T cur_object)
     {
-        // Evicts only on exact equality, so shrinking the size below the current count through
-        // SetMaxPoolSize stops all eviction.
-        if (m_object_list.size == m_pool_size)
+        // After SetMaxPoolSize shrinks the size below the current count, each add still evicts one,
+        // so the count stays where it was.
+        if (m_object_list.size >= m_pool_size)
         {
             int old_index = -1;
             float old_time = float.MaxValue;
@@ -82,18 +82,23 @@ public class MTObjectPool<K, T>
             }
             T old_widget = m_object_list[old_index].m_pool_object;
             K Key = default(K);
+            bool has_key = false;
             Dictionary<K, T>.Enumerator obj_hash_enumerator = m_obj_hash.GetEnumerator();
             // The scan keeps going after a match, so the last key mapped to the old object is the
-            // one removed.
+            // one removed; an object replaced by a re-add of its key has none, and no key is removed.
             while (obj_hash_enumerator.MoveNext())
             {
                 Dictionary<K, T>.Enumerator cur_enumerator = obj_hash_enumerator;
                 if (cur_enumerator.Current.Value.Equals(old_widget))
                 {
                     Key = cur_enumerator.Current.Key;
+                    has_key = true;
                 }
             }
-            m_obj_hash.Remove(Key);
+            if (has_key)
+            {
+                m_obj_hash.Remove(Key);
+            }
             m_object_list.RemoveAt(old_index);
 			// HandleRemove must be set before the pool fills, since it is invoked without a null
 			// check.

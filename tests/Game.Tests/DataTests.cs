@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using MTProtocol;
 using UnityEngine;
@@ -75,12 +77,16 @@ namespace Game.Tests
 			Assert.Equal("{\"a\":1.5,\"s\":\"t\"}", obj.print());
 		}
 
-		// Job 15: LogPath loads config/path and gives the route starting at a point, or ending there reversed.
+		// Job 15: LogPath loads config/path, also where the locale's decimal mark is a comma, and gives the route
+		// starting at a point, or ending there reversed.
 		[Fact]
 		public void LogPathPicksRouteStartingOrEndingAtPoint()
 		{
 			LogPath paths = new LogPath();
-			Assert.True(paths.ReadPath("path"));
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { Assert.True(paths.ReadPath("path")); }
+			finally { CultureInfo.CurrentCulture = culture; }
 			Assert.False(paths.ReadPath("no_such_path"));
 			Transform ship = new GameObject("ship").transform;
 			Vector3 first = new Vector3(-1, 0.5625f, 0), last = new Vector3(-1, -0.5625f, 0);
@@ -94,6 +100,27 @@ namespace Game.Tests
 			Assert.Equal(last, back[0]);
 			Assert.Equal(first, back[100]);
 			Assert.Null(paths.GetNextPath(ship, new Vector3(5, 5, 0)));
+		}
+
+		// Job 15: a route saved by LogAllPath, with zero coordinates, loads back the same through ReadPath.
+		[Fact]
+		public void SavedRouteLoadsBack()
+		{
+			iTweenPath route = new GameObject("route").AddComponent<iTweenPath>();
+			route.nodes.AddRange(new[] { new Vector3(0, 1.5f, 2), new Vector3(-0.25f, 0, 0) });
+			string cwd = Directory.GetCurrentDirectory(), saved = Path.Combine(AppContext.BaseDirectory, "Resources/config/saved_path.txt");
+			Directory.CreateDirectory(GameStart.DataPath);
+			Directory.SetCurrentDirectory(GameStart.DataPath);
+			try
+			{
+				LogPath.LogAllPath(new Dictionary<string, iTweenPath> { { "Saved", route } });
+				File.Copy("Assets/Resources/config/path.txt", saved, true);
+			}
+			finally { Directory.SetCurrentDirectory(cwd); }
+			LogPath paths = new LogPath();
+			Assert.True(paths.ReadPath("saved_path"));
+			File.Delete(saved);
+			Assert.Equal(route.nodes, paths.m_paths["saved"]);
 		}
 
 		// Job 15: a full pool evicts the least recently used entry (a GetObject refreshes it) and calls HandleRemove.
@@ -119,6 +146,41 @@ namespace Game.Tests
 			Assert.True(pool.GetObject(1, ref got));
 			Assert.True(pool.GetObject(3, ref got));
 			Assert.Equal("c", got);
+		}
+
+		// Job 15: an object replaced under its key is evicted in its turn, and every other key stays.
+		[Fact]
+		public void ObjectPoolEvictsReplacedObjectOnly()
+		{
+			List<string> removed = new List<string>();
+			MTObjectPool<int, string> pool = new MTObjectPool<int, string>(3);
+			pool.HandleRemove = removed.Add;
+			string got = null;
+			pool.AddObject(1, "a");
+			Host.Skip(1);
+			pool.AddObject(1, "b");
+			pool.AddObject(0, "z");
+
+			pool.AddObject(2, "c");
+
+			Assert.Equal(new[] { "a" }, removed);
+			Assert.True(pool.GetObject(0, ref got));
+			Assert.Equal("z", got);
+			Assert.True(pool.GetObject(1, ref got));
+			Assert.Equal("b", got);
+		}
+
+		// Job 14: MTMeshMaker's quad takes a width and height set after the component is added.
+		[Fact]
+		public void MeshMakerTakesSizeSetLater()
+		{
+			MTMeshMaker maker = new GameObject("quad").AddComponent<MTMeshMaker>();
+			maker.width = 3;
+			maker.height = 2;
+
+			Mesh mesh = maker.GetComponent<MeshFilter>().mesh;
+			Assert.Equal(new Vector3(1.5f, 1, 0), mesh.vertices[2]);
+			Assert.Equal(new Vector2(3, 2), mesh.uv[2]);
 		}
 
 		// Job 14: GopDispose disposes every entry of CNet.dispose_ist when the application quits.

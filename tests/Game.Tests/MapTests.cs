@@ -1,3 +1,4 @@
+using System.Globalization;
 using MTProtocol;
 using UnityEngine;
 using Xunit;
@@ -72,14 +73,17 @@ namespace Game.Tests
 			Assert.True(GameStart.IsShown(EnumUIWindow.main_uiwindow));
 		}
 
-		// Job 4: the ship stands on the current place of the page shown (group 2 for level 26) and, after a level is
-		// passed, moves along the route to the next.
+		// Job 4: the ship stands on the current place of the page shown (group 2 for level 26), also where the
+		// locale's decimal mark is a comma, and, after a level is passed, moves along the route to the next.
 		[Fact]
 		public void ShipMovesToCurrentPlace()
 		{
 			GameStart.Run();
 			CConfiguration.SetConfig(ConfigurationNameType.CUR_STAGE_NUM, 25);
-			Host.Click("main_uiwindow/play_button");
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { Host.Click("main_uiwindow/play_button"); }
+			finally { CultureInfo.CurrentCulture = culture; }
 			Transform ship = Host.Find("map_group/ship").transform;
 			Vector3 place26 = ship.position;
 			Assert.Equal(Host.Find("group2/map_place6").transform.position.x, place26.x, 3);
