@@ -67,6 +67,8 @@ public class admob : MonoBehaviour
     public static void InitBannerAd()
     {
         MTProtocol.CDebug.LogError("InitBannerAd()");
+        // A banner made by an earlier enable is destroyed first, so none stays on screen unreachable.
+        if (bannerView != null) bannerView.Destroy();
         bannerView = new BannerView(
             sAdmobBannerId,
             AdSize.SmartBanner,
@@ -83,6 +85,7 @@ public class admob : MonoBehaviour
     public static void InitInterstitialAd()
     {
         MTProtocol.CDebug.LogError("InitInterstitialAd()");
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(sAdmobInterId);
         SetInterstitialCallBack(interstitial);
 
@@ -198,9 +201,8 @@ public class admob : MonoBehaviour
     public static void HandleInterstitialAdClosed(object sender, EventArgs args)
     {
         MTProtocol.CDebug.Log("HandleInterstitialAdClosed event received.");
-        // An interstitial shows only once, so a new one is loaded as soon as it closes.
-        AdRequest request = CreateRequest();
-        interstitial.LoadAd(request);
+        // An interstitial shows only once, so a new one is made and loaded as soon as it closes.
+        InitInterstitialAd();
     }
 
     public static void HandleInterstitialAdLeftApplication(object sender, EventArgs args)

@@ -44,5 +44,10 @@ namespace GoogleMobileAds.Api
         {
             Debug.Log("[AdMob] banner hide " + m_ad_unit_id);
         }
+
+        public void Destroy()
+        {
+            Debug.Log("[AdMob] banner destroy " + m_ad_unit_id);
+        }
     }
 }

@@ -52,5 +52,10 @@ namespace GoogleMobileAds.Api
                 if (AdClosed != null) AdClosed(this, EventArgs.Empty);
             });
         }
+
+        public void Destroy()
+        {
+            Debug.Log("[AdMob] interstitial destroy " + m_ad_unit_id);
+        }
     }
 }

@@ -229,7 +229,8 @@ namespace Game.Tests
 		}
 
 		// Job 11: with WITH_ADMOB the level window shows the banner, and every third result shows the
-		// interstitial, which is loaded again after it closes.
+		// interstitial, which is made and loaded anew after it closes; enabled again, the ads destroy the
+		// earlier banner and interstitial.
 		[Fact]
 		public void AdMobBannerAndInterstitialEveryThirdResult()
 		{
@@ -238,7 +239,11 @@ namespace Game.Tests
 			Constants.WITH_ADMOB = true;
 			try
 			{
-				new GameObject("ads").AddComponent<admob>();
+				admob ads = new GameObject("ads").AddComponent<admob>();
+				ads.enabled = false;
+				ads.enabled = true;
+				Assert.Contains("[AdMob] banner destroy", GameStart.Log.Substring(mark));
+				Assert.Contains("[AdMob] interstitial destroy", GameStart.Log.Substring(mark));
 				Host.Click("play_button");
 				Host.Click("group1/map_place1");
 				Assert.Contains("[AdMob] new banner", GameStart.Log.Substring(mark));
@@ -258,6 +263,7 @@ namespace Game.Tests
 			}
 			string shown = GameStart.Log.Substring(GameStart.Log.IndexOf("[AdMob] interstitial show"));
 			Assert.Contains("[AdMob] interstitial closed", shown);
+			Assert.Contains("[AdMob] new interstitial", shown);
 			Assert.Contains("[AdMob] interstitial loaded", shown);
 		}
 
