@@ -110,14 +110,17 @@ public class CTimer : MonoBehaviour
         while (!www.isDone && !time_out)
         {
             // Gives up after 45 seconds of real time, which still advances while timeScale is
-            // zero.
+            // zero; the wait is a frame, which timeScale does not stop either.
             if (Time.realtimeSinceStartup - begin_time > 45) time_out = true;
-            yield return new WaitForSeconds(0.01f);
+            yield return null;
         }
         if (www.error == null && !time_out)
         {
             MTProtocol.CDebug.LogError("Get remove Texture:" + "id=" + appId);
-            CAdData.SaveIcon(appId, www.texture);
+            // Each read of www.texture makes a new texture, so the one saved is destroyed here.
+            Texture2D texture = www.texture;
+            CAdData.SaveIcon(appId, texture);
+            Destroy(texture);
         }
         else
         {
@@ -128,6 +131,7 @@ public class CTimer : MonoBehaviour
                 CUmeng.SendEvt(UmengEvent.download_ad_img_fail, appId);
             }
         }
+        www.Dispose();
         // Runs on both success and failure so a later CheckAdImages can retry the id.
         requestImgs.Remove(appId);
         MTProtocol.CDebug.LogError("############requestImgs:" + requestImgs.Count);
