@@ -54,6 +54,7 @@ public class MTMainWindowHandle : MTUIWindowRoot {
                 MTUIController.SetWindowStatus(EnumUIWindow.map_uiwindow, true);
                 InitWindow(false);
                 break;
+            case "review_button":
             case "rate_button":
                 CUmeng.SendEvt(UmengEvent.rate);
                 OpenGameUrl();

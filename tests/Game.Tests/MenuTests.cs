@@ -83,9 +83,10 @@ namespace Game.Tests
 			Assert.True(MainMusic().isPlaying);
 		}
 
-		// Job 2: rate, gift and rank open the game's store page and send their own Umeng event.
+		// Job 2: rate, gift and rank open the game's store page and send their own Umeng event; review does as rate.
 		[Theory]
 		[InlineData("rate_button", "Event rate")]
+		[InlineData("review_button", "Event rate")]
 		[InlineData("gift_button", "Event gift")]
 		[InlineData("rank_button", "Event rank")]
 		public void StoreButtonsOpenStoreUrlAndSendEvent(string button, string evt)
