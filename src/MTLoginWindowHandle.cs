@@ -96,6 +96,7 @@ public class MTLoginWindowHandle : MonoBehaviour {
         }
 
         mInitOver = true;
+        mLoginOver = true;
     }
 
 	void Update () {
