@@ -180,8 +180,11 @@ public class MTExitWindowHandle : MTUIWindowRoot
             MTProtocol.CDebug.LogError("Get local img:" + url);
             NGUITools.SetActive(GetTrans(item, "loading"), false);
             NGUITools.SetActive(GetTrans(item, "icon"), true);
-            item.GetComponentInChildren<UITexture>().mainTexture = www.texture;
+            UITexture icon = item.GetComponentInChildren<UITexture>();
+            Destroy(icon.mainTexture);
+            icon.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     public void SetupInnerFrame(int appNum, Transform parent)

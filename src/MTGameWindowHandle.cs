@@ -522,7 +522,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 			}
 		}
 		
-		int maxLimit = Mission.starLevelNum[0];
+		int maxLimit = Mission.starLevelNum[2];
 		//当前分数/最大分数百分比
 		int precent = (int)(((float)curScore/(float)maxLimit)*100);
 		SetUILabel(GetTrans(resultGroup, "complete_precent"), precent + "%");
