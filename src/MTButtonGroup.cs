@@ -105,7 +105,7 @@ public class MTButtonGroup
 
     /// <summary>
     /// last_click_trans is kept, so clicking the previously selected button again is ignored unless
-    /// fore_click is set.
+    /// fore_click is set. Depths are left as they are while a front depth of -1 waits for a click.
     /// </summary>
     public void ResetButton()
     {
@@ -118,7 +118,7 @@ public class MTButtonGroup
             if (cur_sp != null)
             {
                 cur_sp.spriteName = m_unselect_sp;
-                if (m_front_depth != -2)
+                if (m_front_depth != -2 && m_front_depth != -1)
                 {
                     cur_sp.depth = m_behind_depth;
                 }

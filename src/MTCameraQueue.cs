@@ -139,7 +139,7 @@ public class MTCameraQueue
                         window_camera_depth = m_used_camera_queue[i].m_camera_depth;
                     }
                     // other camera
-                    m_is_depth_use[(m_used_camera_queue[i].m_camera_depth - CAMERA_BEGIN_DEPTH) % WINDOW_DEPTH] = true;
+                    m_is_depth_use[m_used_camera_queue[i].m_camera_depth - window_camera_depth] = true;
                 }
             }
             // 没有窗口相机存在
@@ -164,11 +164,17 @@ public class MTCameraQueue
             if (!find_ok)
             {
                 Debug.LogError("ERROR: Scroll view camera use over!");
+                return new CameraQueueObj();
             }
         }
 
-        // Every registered entry takes a layer; GetLayer returns -1 when all 15 are taken.
+        // Every registered entry takes a layer; GetLayer returns -1 when all 15 are taken, and the
+        // request then gets an empty object that is not registered.
         cur_queue_obj.m_layer = GetLayer();
+        if (cur_queue_obj.m_layer == -1)
+        {
+            return new CameraQueueObj();
+        }
 
         if (is_window_camera)
         {

@@ -328,7 +328,7 @@ public class MTInstantianObjList{
 			cur_dragable_camera.localPosition = start_pos;
 		}
 
-		if(need_num > 0){
+		if(need_list.Count + need_num > 0){
 			scroll_view_camera.gameObject.active = true;
 		}else{
 			scroll_view_camera.gameObject.active = false;
@@ -366,15 +366,15 @@ public class MTInstantianObjList{
 		float cur_line_weight = m_position_attr_list[m_instantiate_obj_index].y;
 		int cur_line_num = (int)m_position_attr_list[m_instantiate_obj_index].z;
 		
-		// Free copies are the created ones not yet used since the last reset. They are taken from
-		// the front of temp_create_list.
+		// Free copies are the created ones not yet used since the last reset. They are taken in
+		// order after the used ones, which fill the front of temp_create_list.
 		int reuse_num = temp_create_list.Count - temp_used_list.Count;
 
 		for(int i = 0; i < need_num; i++){
 			
 		
 			if(i < reuse_num){
-				cur_item = temp_create_list[i];
+				cur_item = temp_create_list[temp_used_list.Count];
 				NGUITools.SetActive(cur_item, true);
 				
 				temp_used_list.Add(cur_item);
@@ -409,12 +409,12 @@ public class MTInstantianObjList{
 		}
 		
 
-		// The y offset grows by the rounded row count. With 5 items 2 per row, 2.5 rounds to 2, so
-		// it grows by two row heights.
-		m_insert_position_y += cur_line_height * Mathf.RoundToInt(need_num * 1.0f / cur_line_num);
+		// The y offset grows by the row count, a partial last row counting whole. With 5 items 2
+		// per row it grows by three row heights.
+		m_insert_position_y += cur_line_height * ((need_num + cur_line_num - 1) / cur_line_num);
 		
 		
-		for(int i = need_num + temp_used_list.Count; i < temp_create_list.Count; i ++){
+		for(int i = temp_used_list.Count; i < temp_create_list.Count; i ++){
 			temp_create_list[i].name = m_instantiate_obj_list[m_instantiate_obj_index].name;
 			NGUITools.SetActive(temp_create_list[i], false);
 		}

@@ -89,6 +89,7 @@ public class MTMyProgress : MonoBehaviour {
     private void GetAllThumbs()
     {
         GameObject slider_obj = this.gameObject;
+        thumbList.Clear();
         for (int i = 0; i < slider_obj.transform.childCount; i++)
         {
             Transform child_trans = slider_obj.transform.GetChild(i);

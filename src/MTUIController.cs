@@ -117,8 +117,8 @@ public class MTUIController : MonoBehaviour {
 			if( timeNow - lastTime < 0.5f)
 				return;
 			lastTime = timeNow;
-			// GetUIWindow returns null until a window has been loaded, so the main and map windows
-			// must exist before Escape is pressed here.
+			// GetUIWindow returns null until a window has been loaded, so the main window must exist
+			// before Escape is pressed here; a map window not loaded yet counts as hidden.
 			if( GetUIWindow(EnumUIWindow.main_uiwindow).active == true )
 			{
 				// With ads available the exit window is shown instead of quitting; it is only
@@ -131,7 +131,7 @@ public class MTUIController : MonoBehaviour {
 	        	else
 	        		Application.Quit();
 			}
-	        else if(GetUIWindow( EnumUIWindow.map_uiwindow ).active == true )
+	        else if(GetUIWindow( EnumUIWindow.map_uiwindow ) != null && GetUIWindow( EnumUIWindow.map_uiwindow ).active == true )
 	        {
 	        	SetWindowStatus( EnumUIWindow.map_uiwindow, false, 0);
 				SetWindowStatus( EnumUIWindow.main_uiwindow, true, 0);

@@ -526,7 +526,7 @@ public class MTUIWindowRoot : MonoBehaviour
                     // go_page only clamps from above. A typed 0 or negative page is returned
                     // unchanged, unlike next and forward, which stop at 1. For example, with
                     // maxPage 5, a typed 9 becomes 5 and a typed 3 stays 3.
-                    if (int.Parse(GetSysLabel(GetTrans(root, "page_insert_label"))) > maxPage)
+                    if (curPage > maxPage)
                     {
                         curPage = maxPage;
                     }

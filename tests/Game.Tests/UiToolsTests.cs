@@ -21,6 +21,7 @@ namespace Game.Tests
 		[InlineData("5", "next_page_button", 5, 5)]
 		[InlineData("", "forward_page_button", 5, 1)]
 		[InlineData("9", "go_page_button", 5, 5)]
+		[InlineData("", "go_page_button", 5, 1)]
 		[InlineData("3", "last_page_button", 0, 1)]
 		[InlineData("4", "first_page_button", 5, 1)]
 		public void PageButtonsMoveWithinPages(string shown, string button, int maxPage, int page)
@@ -52,6 +53,69 @@ namespace Game.Tests
 			Transform thumb = NGUITools.GetTrans(bar.transform, "progress_thumb(Clone)");
 			Assert.Equal(200f, thumb.localPosition.x, 3);
 			Assert.Equal("10", NGUITools.GetTrans(thumb, "label").GetComponent<UILabel>().text);
+		}
+
+		// Job 13: a bar drawn again, with fewer milestones and then with more, has a thumb at each inner milestone.
+		[Fact]
+		public void ProgressRedrawnKeepsEveryThumb()
+		{
+			Host.Reset(GameStart.DataPath);
+			GameObject bar = Host.CreateStartObject("progress", typeof(UISlider), typeof(MTMyProgress));
+			Child(bar, "first_thumb", 0);
+			Child(bar, "last_thumb", 400);
+			MTMyProgress progress = bar.GetComponent<MTMyProgress>();
+
+			progress.InitProgress(new List<int> { 10, 20, 30 }, 30, 0);
+			progress.InitProgress(new List<int> { 10, 20 }, 30, 0);
+			progress.InitProgress(new List<int> { 10, 20, 30, 40 }, 40, 0);
+
+			List<float> shown = new List<float>();
+			foreach (Transform child in bar.transform)
+				if (child.name.Contains("progress_thumb") && child.gameObject.activeSelf) shown.Add(child.localPosition.x);
+			Assert.Equal(new List<float> { 100, 200, 300 }, shown);
+		}
+
+		// Job 13: a list of several prefabs puts each block below the whole rows of the blocks before it; after a
+		// reset it takes the free items in turn and hides the rest, and an empty block leaves the list shown.
+		[Fact]
+		public void ListBlocksStackAndReuseItems()
+		{
+			GameStart.Run();
+			GameObject window = Child(Host.CreateStartObject("ui_root"), "list_uiwindow", 0, typeof(MTUIWindowRoot));
+			GameObject panel = Child(window, "panel", 0);
+			GameObject parent = Child(panel, "items", 0);
+			MTInstantianObjList list = new MTInstantianObjList();
+			list.Init(panel.transform, parent.transform, new List<GameObject> { new GameObject("a_item"), new GameObject("b_item") },
+				new List<Vector3> { new Vector3(100, 50, 2), new Vector3(80, 0, 1) });
+			List<Transform> items = new List<Transform>();
+
+			list.GopInstantiate(5, ref items, 0, 0);
+			list.GopInstantiate(1, ref items, 1, 1);
+			Assert.Equal(-300f, items[5].localPosition.y);
+
+			list.GopInstantiate(2, ref items, 0, 0);
+			list.GopInstantiate(1, ref items, 0, 1);
+			list.GopInstantiate(0, ref items, 1, 2);
+			List<Vector3> shown = new List<Vector3>();
+			foreach (Transform item in parent.transform)
+				if (item.gameObject.activeSelf) shown.Add(item.localPosition);
+			Assert.Equal(new List<Vector3> { new Vector3(0, 0, 0), new Vector3(50, 0, 0), new Vector3(0, -100, 0) }, shown);
+			Assert.True(Host.Find("panel_scroll_camera") != null);
+		}
+
+		// Job 13: scroll views of a window whose camera has a pinned depth take the free depths just above it.
+		[Fact]
+		public void ScrollCamerasOfPinnedWindowTakeFreeDepths()
+		{
+			GameStart.Run();
+			GameObject window = Child(Host.CreateStartObject("ui_root"), "pinned_uiwindow", 0);
+			Transform list = Child(window, "list", 0).transform;
+			MTCameraQueue queue = MTUIController.mCameraQueue;
+
+			queue.GetCamera(window.transform, true, 20);
+
+			Assert.Equal(21, queue.GetCamera(list).m_camera_depth);
+			Assert.Equal(22, queue.GetCamera(list).m_camera_depth);
 		}
 	}
 }
