@@ -10,7 +10,7 @@ public class MTInstantian{
 	public Transform cur_parent;
 	private GameObject instantiate_obj;
 	private float create_item_height;
-	private float create_item_weight;
+	private float create_item_width;
 	private float create_item_line_num;
 	
 	private List<Transform> create_item_list = new List<Transform>();
@@ -18,11 +18,11 @@ public class MTInstantian{
 	private List<bool> item_in_use_list = new List<bool>();
 	
 	
-	public void Init(Transform parent, GameObject instantiate, float height = 0, float weight = 0, int line_num = 1){
+	public void Init(Transform parent, GameObject instantiate, float height = 0, float width = 0, int line_num = 1){
 		cur_parent = parent;
 		instantiate_obj = instantiate;
 		create_item_height = height;
-		create_item_weight = weight;
+		create_item_width = width;
 		create_item_line_num = line_num;
 	}
 	
@@ -55,10 +55,10 @@ public class MTInstantian{
 			cur_item.parent = cur_parent;
 			cur_item.name = instantiate_obj.name;
 			cur_item.localScale = Vector3.one;
-			// Grid slot of index i: column i % line_num times weight, row i / line_num times
-			// height, going down. With line_num 3, weight 100, height 50, item 4 goes to (100,
+			// Grid slot of index i: column i % line_num times width, row i / line_num times
+			// height, going down. With line_num 3, width 100, height 50, item 4 goes to (100,
 			// -50).
-			cur_item.localPosition = new Vector3(i % create_item_line_num * create_item_weight, -(int)(i / create_item_line_num) * create_item_height, 0);
+			cur_item.localPosition = new Vector3(i % create_item_line_num * create_item_width, -(int)(i / create_item_line_num) * create_item_height, 0);
 			cur_item.localEulerAngles = Vector3.zero;
 			
 			need_list.Add(cur_item);

@@ -31,7 +31,7 @@ public class MTInstantianObjList{
 	public Transform m_cur_root;
 	private GameObject instantiate_obj;
 	private float create_item_height;
-	private float create_item_weight;
+	private float create_item_width;
 	private float create_item_line_num;
 	
 	private GameObject scroll_view_camera;
@@ -58,7 +58,7 @@ public class MTInstantianObjList{
 	/// CreateCamera may return null, and the next line then reads its position, so this needs the
 	/// camera prefab and a UI camera to be found.
 	/// </summary>
-	public void Init(Transform panel, Transform parent, GameObject instantiate, float height, float weight = 0, int line_num = 1, ScrollDirection cur_direction = ScrollDirection.Vertical, int camera_depth = 0, Camera source_camera = null){
+	public void Init(Transform panel, Transform parent, GameObject instantiate, float height, float width = 0, int line_num = 1, ScrollDirection cur_direction = ScrollDirection.Vertical, int camera_depth = 0, Camera source_camera = null){
 		
 
 		cur_dragable_camera = CreateCamera(panel, cur_direction, camera_depth, source_camera);
@@ -80,7 +80,7 @@ public class MTInstantianObjList{
 		cur_parent = parent;
 		instantiate_obj = instantiate;
 		create_item_height = height;
-		create_item_weight = weight;
+		create_item_width = width;
 		create_item_line_num = line_num;
 		
 		
@@ -224,7 +224,7 @@ public class MTInstantianObjList{
 			cur_item.parent = cur_parent;
 			cur_item.name = instantiate_obj.name;
 			cur_item.localScale = Vector3.one;
-			cur_item.localPosition = new Vector3(i % create_item_line_num * create_item_weight, - (int)(i / create_item_line_num) * create_item_height, 0);
+			cur_item.localPosition = new Vector3(i % create_item_line_num * create_item_width, - (int)(i / create_item_line_num) * create_item_height, 0);
 			cur_item.localEulerAngles = Vector3.zero;
 			
 			
@@ -363,7 +363,7 @@ public class MTInstantianObjList{
 		
 		
 		float cur_line_height = m_position_attr_list[m_instantiate_obj_index].x;
-		float cur_line_weight = m_position_attr_list[m_instantiate_obj_index].y;
+		float cur_line_width = m_position_attr_list[m_instantiate_obj_index].y;
 		int cur_line_num = (int)m_position_attr_list[m_instantiate_obj_index].z;
 		
 		// Free copies are the created ones not yet used since the last reset. They are taken in
@@ -393,7 +393,7 @@ public class MTInstantianObjList{
 			cur_item.localScale = Vector3.one;
 			// Same grid as the single-prefab variant, moved down by the height of all earlier
 			// blocks.
-			cur_item.localPosition = new Vector3(i % cur_line_num * cur_line_weight, - (i / cur_line_num * cur_line_height + m_insert_position_y), 0);
+			cur_item.localPosition = new Vector3(i % cur_line_num * cur_line_width, - (i / cur_line_num * cur_line_height + m_insert_position_y), 0);
 			cur_item.localEulerAngles = Vector3.zero;
 			
 			

@@ -10,7 +10,7 @@ public class MTSetViewport : MonoBehaviour
 	public float fullSize = 1.0f;
 
 	Vector3 mTopLeft;
-	Vector3 mButtonRight;
+	Vector3 mBottomRight;
 
 	Camera mCam;
 
@@ -38,15 +38,15 @@ public class MTSetViewport : MonoBehaviour
 	{
 		set
 		{
-			if(this.mButtonRight != value)
+			if(this.mBottomRight != value)
 			{
-				this.mButtonRight = value;
+				this.mBottomRight = value;
 				this.SetViewRect ();
 			}
 		}
 		get
 		{
-			return this.mButtonRight;
+			return this.mBottomRight;
 		}
 		
 		
@@ -56,7 +56,7 @@ public class MTSetViewport : MonoBehaviour
 	{
 		mCam = this.camera;
 		Vector3 posTopLeft = sourceCamera.WorldToScreenPoint(mTopLeft);
-		Vector3 posBottomRight = sourceCamera.WorldToScreenPoint(mButtonRight);
+		Vector3 posBottomRight = sourceCamera.WorldToScreenPoint(mBottomRight);
 		// Viewport values are screen fractions, so a 960-pixel width turns x = 480 into 0.5.
 		Rect rect = new Rect (posTopLeft.x/Screen.width, posBottomRight.y/Screen.height, 
 		                      (posBottomRight.x - posTopLeft.x)/Screen.width, (posTopLeft.y - posBottomRight.y)/Screen.height); 

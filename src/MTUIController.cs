@@ -48,7 +48,7 @@ public class MTUIController : MonoBehaviour {
 
 
 	// 机型适配代码
-	private static MTPrefabType sRealUiTyep;
+	private static MTPrefabType sRealUiType;
 
 	private IEnumerator 			CheckHandleSuc( float cur_time )
 	{
@@ -235,7 +235,7 @@ public class MTUIController : MonoBehaviour {
 		case MTPrefabType.UI_IPAD:
 
 			// Both layouts load the root from the UI_IPHONE4 path, and sUiPrefabType is then
-			// forced back to UI_IPHONE4. The requested type is kept only in sRealUiTyep.
+			// forced back to UI_IPHONE4. The requested type is kept only in sRealUiType.
 			string 		m_PrefabPath 	= GetPrefabPath( MTPrefabType.UI_IPHONE4 );
 			
 			print("[prefab_path]:" + m_PrefabPath + mUiRootName);
@@ -258,7 +258,7 @@ public class MTUIController : MonoBehaviour {
 			// The cache is emptied because windows from an earlier root are not children of the
 			// new root.
 			UIWindowHash.Clear();
-			sRealUiTyep		= uiType;
+			sRealUiType		= uiType;
 
 			UIRoot 		curRoot 		= transform.GetComponent< UIRoot >();
 
