@@ -56,8 +56,7 @@ public class MTMyProgress : MonoBehaviour {
                 // Thumb i goes at (i+1)/n of the width. With 4 values on a 400 wide bar, the
                 // thumbs sit at 100, 200 and 300 from the first thumb.
                 float thumb_pos_x = first_thumb_pos + progress_width * (i + 1) / values.Count;
-                Vector3 new_pos = new Vector3(thumb_pos_x, 0, 0);
-                cur_thumb.localPosition = new_pos;
+                cur_thumb.localPosition = new Vector3(thumb_pos_x, 0, 0);
 
                 NGUITools.SetSysLabel(NGUITools.GetTrans(cur_thumb, "label"), values[i]);
             }

@@ -466,8 +466,7 @@ public class MTUIWindowRoot : MonoBehaviour
             SetSysLabel(GetTrans(root, "page_insert_label"), curPageString);
         }
 
-        int curPage = int.Parse(curPageString);
-        return curPage;
+        return int.Parse(curPageString);
     }
 
     public void SetCurPage(Transform root, int val)
