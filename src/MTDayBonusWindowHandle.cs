@@ -18,7 +18,6 @@ public class MTDayBonusWindowHandle : MTUIWindowRoot
 
     public override void InitWindow(bool show_window = true, int status = 0)
     {
-        bool tmpTrue = true;
         // Widget lookup runs only on the first call; a hidden first call stops right after caching
         // the transforms.
         if (WindowNeedTran.Count == 0)
@@ -38,7 +37,7 @@ public class MTDayBonusWindowHandle : MTUIWindowRoot
         {
             NGUITools.SetActive(mCurTran, false);
         }
-        else if (show_window == tmpTrue)
+        else if (show_window == true)
         {
             // Returns while still hidden if the bonus was already shown today, so InitBonus never
             // pays twice a day.

@@ -21,7 +21,6 @@ public class MTExitWindowHandle : MTUIWindowRoot
 
     public override void InitWindow(bool showWindow = true, int status = 0)
     {
-        bool tmpTrue = true;
         if (WindowNeedTran.Count == 0)
         {
             //all ui object in this window
@@ -41,7 +40,7 @@ public class MTExitWindowHandle : MTUIWindowRoot
             mCurTran.animation.Play("exit_window_out");
             StartCoroutine("DelayClose");
         }
-        else if (showWindow == tmpTrue)
+        else if (showWindow == true)
         {
             CUmeng.SendEvt(UmengEvent.show_ad_window);
 
@@ -76,9 +75,8 @@ public class MTExitWindowHandle : MTUIWindowRoot
             // Item names are "<index>_ad_item", set in InitUIValue, so the number before the first
             // underscore indexes list.
             int index = int.Parse(obj.name.Split('_')[0]);
-            UmengEvent ID = UmengEvent.show_ad_window_click;
             AdItem item = list[index];
-            CUmeng.SendEvt(ID, item.m_icon_id.ToString());
+            CUmeng.SendEvt(UmengEvent.show_ad_window_click, item.m_icon_id.ToString());
             // A click adds 3 to the recommend count, while being shown as the top game in
             // InitUIValue adds 1.
             CAdData.AddRecommendTimes(list[index].m_icon_id, 3);
@@ -91,9 +89,8 @@ public class MTExitWindowHandle : MTUIWindowRoot
                 case "full_group":
 					// Both the full-screen banner and its button open the first item's link.
 					case "get_button":
-                       UmengEvent ID = UmengEvent.show_ad_window_click;
                         AdItem item = list[0];
-                        CUmeng.SendEvt(ID, item.m_icon_id.ToString());
+                        CUmeng.SendEvt(UmengEvent.show_ad_window_click, item.m_icon_id.ToString());
                         CAdData.AddRecommendTimes(list[0].m_icon_id, 3);
                         Application.OpenURL(list[0].m_download_url);
                         break;

@@ -88,7 +88,6 @@ public class MTGameWindowHandle : MTUIWindowRoot
     /// </summary>
     public override void InitWindow(bool show_window = true, int status = 0)
     {
-		bool net = true;
 		if (WindowNeedTran.Count == 0) {
 		
 			GetAllTrans(needAddWidgetObj, ref WindowNeedTran);
@@ -111,7 +110,7 @@ public class MTGameWindowHandle : MTUIWindowRoot
 		if (!show_window) {
 			GamePlay.Instance.currentState = GameState.GameOver;
 			NGUITools.SetActive(mCurTran, false);
-		} else if(show_window == net) {
+		} else if(show_window == true) {
 			mCurLevel = status;
 			ChangeLocalBackground(mCurLevel);
 			

@@ -238,7 +238,7 @@ public class MTIapWindowHandle : MTUIWindowRoot {
             trans_list[i].name = i + "_" + mHammerItemName;
 
             SetUILabel(GetTrans(trans_list[i], "num"), shop_list[i].m_buy_num);
-            SetUILabel(GetTrans(trans_list[i], "price"), (int)shop_list[i].m_price);
+            SetUILabel(GetTrans(trans_list[i], "price"), shop_list[i].m_price);
 
             string icon_name = string.Empty;
             switch ((PropType)shop_list[i].m_type)

@@ -105,8 +105,6 @@ public class MTMapWindowHandle : MTUIWindowRoot {
             mInitMapPlace = true;
         }
 
-        Vector3 vec = new Vector3();
-
         Transform mapNode = GetTrans("map_group");
 
         Transform scrollView = GetTrans(mapNode, "grid");

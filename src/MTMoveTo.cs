@@ -95,9 +95,8 @@ public class MTMoveTo : MonoBehaviour
             {
                 pathNodes[i] = m_path[fromIndex + i];
             }
-            iTween.EaseType linear = iTween.EaseType.linear;
             // Constant speed 0.3 along the nodes; toIndex past the last node throws while copying.
-            this.cur_iTween = iTween.MoveTo(base.gameObject, iTween.Hash(new object[] { "path", pathNodes, "speed", 0.3f, "easetype", linear, "oncomplete", string.Empty, "onupdate", string.Empty }), null, null);
+            this.cur_iTween = iTween.MoveTo(base.gameObject, iTween.Hash(new object[] { "path", pathNodes, "speed", 0.3f, "easetype", iTween.EaseType.linear, "oncomplete", string.Empty, "onupdate", string.Empty }), null, null);
         }
     }
 }
