@@ -39,33 +39,33 @@ public class MTMoveTo : MonoBehaviour
             Debug.LogError("Have a bug");
         }
         JsonData data = JsonMapper.ToObject(asset.text);
-        int num = (int)data["path_count"];
+        int path_count = (int)data["path_count"];
         string path_name = string.Empty;
-        int num2 = 0;
-        Vector3[] vectorArray = null;
-        Vector3 zero = new Vector3();
-        JsonData data2 = data["value"];
-        for (int i = 0; i < num; i++)
+        int node_count = 0;
+        Vector3[] nodes = null;
+        Vector3 node = new Vector3();
+        JsonData path_list = data["value"];
+        for (int i = 0; i < path_count; i++)
         {
-            path_name = (string)data2[i]["name"];
-            num2 = (int)data2[i]["nodes_count"];
-            vectorArray = new Vector3[num2];
-            for (int j = 0; j < num2; j++)
+            path_name = (string)path_list[i]["name"];
+            node_count = (int)path_list[i]["nodes_count"];
+            nodes = new Vector3[node_count];
+            for (int j = 0; j < node_count; j++)
             {
                 try
                 {
-                    zero.x = float.Parse((string)data2[i]["nodes"][j]["x"], CultureInfo.InvariantCulture);
-                    zero.y = float.Parse((string)data2[i]["nodes"][j]["y"], CultureInfo.InvariantCulture);
-                    zero.z = float.Parse((string)data2[i]["nodes"][j]["z"], CultureInfo.InvariantCulture);
+                    node.x = float.Parse((string)path_list[i]["nodes"][j]["x"], CultureInfo.InvariantCulture);
+                    node.y = float.Parse((string)path_list[i]["nodes"][j]["y"], CultureInfo.InvariantCulture);
+                    node.z = float.Parse((string)path_list[i]["nodes"][j]["z"], CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
-                    zero = Vector3.zero;
+                    node = Vector3.zero;
                 }
-                vectorArray[j] = zero;
+                nodes[j] = node;
             }
         }
-        return vectorArray;
+        return nodes;
     }
 
     private void StandOnPoint(int pointIndex)
