@@ -135,33 +135,33 @@ public class MTMapWindowHandle : MTUIWindowRoot {
 
             if (hold_num < i)
             {
-                info.m_status = 0;
+                info.m_status = (int)MapPlace.State.INVALID;
             }else if(hold_num == i)
             {
                 if (mStatus == 0) {
-                    info.m_status = 2;
+                    info.m_status = (int)MapPlace.State.VALID;
                 }else if(mStatus == 1 && hold_num != 0)
                 {
                     if (info.m_never_play)
                     {
-                        info.m_status = 4;
+                        info.m_status = (int)MapPlace.State.MAX;
                         CMap.SetMapPlace(info);
                     }else
                     {
-                        info.m_status = 2;
+                        info.m_status = (int)MapPlace.State.VALID;
                     }
                 }else
                 {
-                    info.m_status = 2;
+                    info.m_status = (int)MapPlace.State.VALID;
                 }
                 last_group = node;
             }else
             {
-                info.m_status = 1;
+                info.m_status = (int)MapPlace.State.PASSED;
                 if (mStatus == 1 && MTGameWindowHandle.Instance != null
                     && MTGameWindowHandle.Instance.mCurLevel - 1 == i)
                 {
-                    info.m_status = 3;
+                    info.m_status = (int)MapPlace.State.HAS_PLAY;
                 }
             }
 
