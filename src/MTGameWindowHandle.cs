@@ -370,9 +370,9 @@ public class MTGameWindowHandle : MTUIWindowRoot
 				int upLimit = Mission.starLevelNum[i];
 				
 				int levelRange = upLimit - upperLevelMax;
-				int precent = curScore - upperLevelMax;
+				int scoreInLevel = curScore - upperLevelMax;
 				
-				filAmount += ((float)precent/(float)levelRange)*(starFilAmount[i]-upperLevelFinishAmount);
+				filAmount += ((float)scoreInLevel/(float)levelRange)*(starFilAmount[i]-upperLevelFinishAmount);
 				
 				break;
 			}
