@@ -34,7 +34,7 @@ namespace Game.Tests
 			GameStart.Run();
 		}
 
-		// Job 9: on start ad_json is fetched from the ad server, saved, parsed; icons and shown full images are saved as <id>.png.
+		// On start ad_json is fetched from the ad server, saved, parsed; icons and shown full images are saved as <id>.png.
 		[Fact]
 		public void StartFetchesAdDataAndDownloadsImages()
 		{
@@ -59,7 +59,7 @@ namespace Game.Tests
 			Assert.Equal("market://11", items[1].m_download_url);
 		}
 
-		// Job 9: an image that cannot be had is tried three times, the third failure goes to Umeng, then no more tries.
+		// An image that cannot be had is tried three times, the third failure goes to Umeng, then no more tries.
 		[Fact]
 		public void MissingImageIsTriedThreeTimesAndReportedOnce()
 		{
@@ -74,7 +74,7 @@ namespace Game.Tests
 			Assert.False(File.Exists(Saved("13.png")));
 		}
 
-		// Job 9: on resume the ad data is asked for again only after four hours.
+		// On resume the ad data is asked for again only after four hours.
 		[Fact]
 		public void ResumeAsksForAdDataAgainOnlyAfterFourHours()
 		{
@@ -96,7 +96,7 @@ namespace Game.Tests
 			Assert.Equal(15, CAdData.GetAdItems(true)[0].m_icon_id);
 		}
 
-		// Job 9 rules: fewer shows first, then order; without raw, apps with no icon on disk are skipped and
+		// Fewer shows first, then order; without raw, apps with no icon on disk are skipped and
 		// show_full is cleared when the full image is missing; raw keeps both.
 		[Fact]
 		public void AdItemsSortByShowsThenOrderAndSkipMissingImagesUnlessRaw()

@@ -21,7 +21,7 @@ namespace Game.Tests
 			return go;
 		}
 
-		// Job 15: a built JSONObject prints to text that parses back to the same keys, lists and values.
+		// A built JSONObject prints to text that parses back to the same keys, lists and values.
 		[Fact]
 		public void JsonBuildPrintParseRoundTrip()
 		{
@@ -49,7 +49,7 @@ namespace Game.Tests
 			Assert.True(back.HasField("list"));
 		}
 
-		// Job 15: bad input and wrong-type reads give defaults, never an exception.
+		// Bad input and wrong-type reads give defaults, never an exception.
 		[Fact]
 		public void JsonBadInputGivesDefaults()
 		{
@@ -77,7 +77,7 @@ namespace Game.Tests
 			Assert.Equal("{\"a\":1.5,\"s\":\"t\"}", obj.print());
 		}
 
-		// Job 15: LogPath loads config/path, also where the locale's decimal mark is a comma, and gives the route
+		// LogPath loads config/path, also where the locale's decimal mark is a comma, and gives the route
 		// starting at a point, or ending there reversed.
 		[Fact]
 		public void LogPathPicksRouteStartingOrEndingAtPoint()
@@ -102,7 +102,7 @@ namespace Game.Tests
 			Assert.Null(paths.GetNextPath(ship, new Vector3(5, 5, 0)));
 		}
 
-		// Job 15: a route saved by LogAllPath, with zero coordinates, loads back the same through ReadPath.
+		// A route saved by LogAllPath, with zero coordinates, loads back the same through ReadPath.
 		[Fact]
 		public void SavedRouteLoadsBack()
 		{
@@ -123,7 +123,7 @@ namespace Game.Tests
 			Assert.Equal(route.nodes, paths.m_paths["saved"]);
 		}
 
-		// Job 15: a full pool evicts the least recently used entry (a GetObject refreshes it) and calls HandleRemove.
+		// A full pool evicts the least recently used entry (a GetObject refreshes it) and calls HandleRemove.
 		[Fact]
 		public void ObjectPoolEvictsLeastRecentlyUsed()
 		{
@@ -148,7 +148,7 @@ namespace Game.Tests
 			Assert.Equal("c", got);
 		}
 
-		// Job 15: an object replaced under its key is evicted in its turn, and every other key stays.
+		// An object replaced under its key is evicted in its turn, and every other key stays.
 		[Fact]
 		public void ObjectPoolEvictsReplacedObjectOnly()
 		{
@@ -170,7 +170,7 @@ namespace Game.Tests
 			Assert.Equal("b", got);
 		}
 
-		// Job 14: MTMeshMaker's quad takes a width and height set after the component is added.
+		// MTMeshMaker's quad takes a width and height set after the component is added.
 		[Fact]
 		public void MeshMakerTakesSizeSetLater()
 		{
@@ -183,7 +183,7 @@ namespace Game.Tests
 			Assert.Equal(new Vector2(3, 2), mesh.uv[2]);
 		}
 
-		// Job 14: GopDispose disposes every entry of CNet.dispose_ist when the application quits.
+		// GopDispose disposes every entry of CNet.dispose_ist when the application quits.
 		[Fact]
 		public void QuitDisposesEveryListedObject()
 		{
@@ -199,7 +199,7 @@ namespace Game.Tests
 			Assert.True(one.done && two.done);
 		}
 
-		// Job 14: MTGUding keeps local y within minY..maxY, each frame and in SetPos; x and z stay.
+		// MTGUding keeps local y within minY..maxY, each frame and in SetPos; x and z stay.
 		[Fact]
 		public void GudingClampsLocalY()
 		{
@@ -219,7 +219,7 @@ namespace Game.Tests
 			Assert.Equal(20, go.transform.localPosition.y);
 		}
 
-		// Job 14: MTAnimationFinishHandle sends OnHandleAnimFinish with its object to the nearest _uiwindow ancestor.
+		// MTAnimationFinishHandle sends OnHandleAnimFinish with its object to the nearest _uiwindow ancestor.
 		[Fact]
 		public void AnimationFinishGoesToNearestWindow()
 		{

@@ -49,7 +49,7 @@ namespace Game.Tests
 			Host.Wait(1.1f);
 		}
 
-		// Job 5: a level opened from the map shows its goals; start and the goal banner's end start the round.
+		// A level opened from the map shows its goals; start and the goal banner's end start the round.
 		[Fact]
 		public void LevelWindowShowsGoalsThenStartsRound()
 		{
@@ -72,7 +72,7 @@ namespace Game.Tests
 			Assert.Equal(GameState.Playing, GamePlay.Instance.currentState);
 		}
 
-		// Job 5: a won round lights the score banner's stars, shows the result with its stars and saves the stage
+		// A won round lights the score banner's stars, shows the result with its stars and saves the stage
 		// reached and the place's stars.
 		[Fact]
 		public void WonRoundShowsStarsAndSavesProgress()
@@ -106,7 +106,7 @@ namespace Game.Tests
 			Assert.True(Part("top_group/banner_group/grid/need1/left_num").gameObject.activeSelf);
 		}
 
-		// Job 5: moves_button spends a stored moves prop for 5 more moves, or opens the shop on the props tab.
+		// moves_button spends a stored moves prop for 5 more moves, or opens the shop on the props tab.
 		[Theory]
 		[InlineData(1)]
 		[InlineData(0)]
@@ -128,7 +128,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 5: next goes on to the following level, but level 100 has no next; the background follows the level.
+		// Next goes on to the following level, but level 100 has no next; the background follows the level.
 		[Theory]
 		[InlineData(99, 100, GameState.Prepare, "back-01")]
 		[InlineData(100, 100, GameState.GameOver, "back")]
@@ -146,7 +146,7 @@ namespace Game.Tests
 			Assert.Equal("back", Part("game_background").GetComponent<UITexture>().mainTexture.name);
 		}
 
-		// Job 5: pause then quit_ok ends the round and returns to the map.
+		// Pause then quit_ok ends the round and returns to the map.
 		[Fact]
 		public void QuitOkReturnsToMap()
 		{
@@ -168,7 +168,7 @@ namespace Game.Tests
 			Assert.True(Bean.GetComponent<Rigidbody>().isKinematic);
 		}
 
-		// Job 6: the bean runs, jumps over a barrier for a point, picks up the star behind it for a coin, and the
+		// The bean runs, jumps over a barrier for a point, picks up the star behind it for a coin, and the
 		// next barrier's front ends the round; again resets bean and barriers.
 		[Fact]
 		public void RunnerRoundScoresCoinsEndsAndRestarts()
@@ -203,7 +203,7 @@ namespace Game.Tests
 			Assert.InRange(Barrier(1).localPosition.x, 400f, 480f);
 		}
 
-		// Job 6: a second jump in the air works, a third does not; a landing gives the jumps back.
+		// A second jump in the air works, a third does not; a landing gives the jumps back.
 		[Fact]
 		public void AtMostTwoJumpsBeforeLanding()
 		{
@@ -228,7 +228,7 @@ namespace Game.Tests
 			Assert.True(body.velocity.y > 2f);
 		}
 
-		// Job 11: with WITH_ADMOB the level window shows the banner, and every third result shows the
+		// With WITH_ADMOB the level window shows the banner, and every third result shows the
 		// interstitial, which is made and loaded anew after it closes; enabled again, the ads destroy the
 		// earlier banner and interstitial.
 		[Fact]
@@ -267,7 +267,7 @@ namespace Game.Tests
 			Assert.Contains("[AdMob] interstitial loaded", shown);
 		}
 
-		// Job 12: a level's start, fail and finish go to Umeng with its number.
+		// A level's start, fail and finish go to Umeng with its number.
 		[Fact]
 		public void LevelStartFailFinishGoToUmeng()
 		{
@@ -301,7 +301,7 @@ namespace Game.Tests
 			return piece;
 		}
 
-		// Job 16: pressing a piece selects its item only when its square lets it out.
+		// Pressing a piece selects its item only when its square lets it out.
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
@@ -313,7 +313,7 @@ namespace Game.Tests
 			Assert.Equal(locked ? null : piece.itemScript, play.selectedItem);
 		}
 
-		// Job 16: a square's press (not its release) goes to the map editor.
+		// A square's press (not its release) goes to the map editor.
 		[Fact]
 		public void SquarePressGoesToMapEditor()
 		{
@@ -326,7 +326,7 @@ namespace Game.Tests
 			Assert.Same(cell.squareScript, editor.selectedSquare);
 		}
 
-		// Job 16: Nictation starts a fruit's blink frames; eggs never blink.
+		// Nictation starts a fruit's blink frames; eggs never blink.
 		[Theory]
 		[InlineData(ItemType.red, true, "nictation-1-")]
 		[InlineData(ItemType.egg, false, "")]

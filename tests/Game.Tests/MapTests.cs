@@ -22,7 +22,7 @@ namespace Game.Tests
 			Host.Click("main_uiwindow/play_button");
 		}
 
-		// Job 4: the map shows CMap's 100 places: passed ones with their stars, the current one open, later ones locked.
+		// The map shows CMap's 100 places: passed ones with their stars, the current one open, later ones locked.
 		[Fact]
 		public void MapShowsPlacesFromCMap()
 		{
@@ -44,7 +44,7 @@ namespace Game.Tests
 			Assert.NotNull(Host.Find("group5/map_place20/lock"));
 		}
 
-		// Job 4: clicking an open place opens the level window for it; a locked place does nothing.
+		// Clicking an open place opens the level window for it; a locked place does nothing.
 		[Fact]
 		public void OpenPlaceOpensItsLevelLockedPlaceDoesNothing()
 		{
@@ -60,7 +60,7 @@ namespace Game.Tests
 			Assert.Equal(22, MTGameWindowHandle.Instance.mCurLevel);
 		}
 
-		// Job 4: home on the map returns to the main menu.
+		// Home on the map returns to the main menu.
 		[Fact]
 		public void HomeReturnsToMainMenu()
 		{
@@ -73,7 +73,7 @@ namespace Game.Tests
 			Assert.True(GameStart.IsShown(EnumUIWindow.main_uiwindow));
 		}
 
-		// Job 4: the ship stands on the current place of the page shown (group 2 for level 26), also where the
+		// The ship stands on the current place of the page shown (group 2 for level 26), also where the
 		// locale's decimal mark is a comma, and, after a level is passed, moves along the route to the next.
 		[Fact]
 		public void ShipMovesToCurrentPlace()
@@ -98,7 +98,7 @@ namespace Game.Tests
 			Assert.Equal(160f, ship.localPosition.x, 2);
 		}
 
-		// Job 13: a window's logic request runs the success callback after a good request, the failure one after a failed one.
+		// A window's logic request runs the success callback after a good request, the failure one after a failed one.
 		[Fact]
 		public void LogicRequestCallsBackByLastResult()
 		{
@@ -121,7 +121,7 @@ namespace Game.Tests
 			Assert.Equal("ok failed ", got);
 		}
 
-		// Job 13: SetWindowStatus loads a window under the UI panel on first use, once; GetUIWindow finds it.
+		// SetWindowStatus loads a window under the UI panel on first use, once; GetUIWindow finds it.
 		[Fact]
 		public void WindowIsLoadedOnceOnFirstUse()
 		{
@@ -145,7 +145,7 @@ namespace Game.Tests
 			Assert.Equal(1, maps);
 		}
 
-		// Job 13: each shown window gets its own layer and a camera above the window under it; hiding gives them back.
+		// Each shown window gets its own layer and a camera above the window under it; hiding gives them back.
 		[Fact]
 		public void ShownWindowsStackCamerasAndHidingReturnsThem()
 		{

@@ -41,7 +41,7 @@ namespace Game.Tests
 			Host.Step();
 		}
 
-		// Job 2: play opens the level map in place of the main menu.
+		// Play opens the level map in place of the main menu.
 		[Fact]
 		public void PlayOpensLevelMap()
 		{
@@ -53,7 +53,7 @@ namespace Game.Tests
 			Assert.False(GameStart.IsShown(EnumUIWindow.main_uiwindow));
 		}
 
-		// Job 2: sound and music toggles flip their settings and marks, stop the music, and hold on the next start.
+		// Sound and music toggles flip their settings and marks, stop the music, and hold on the next start.
 		[Fact]
 		public void SoundAndMusicTogglesAreRememberedOnNextStart()
 		{
@@ -83,7 +83,7 @@ namespace Game.Tests
 			Assert.True(MainMusic().isPlaying);
 		}
 
-		// Job 2: rate, gift and rank open the game's store page and send their own Umeng event; review does as rate.
+		// Rate, gift and rank open the game's store page and send their own Umeng event; review does as rate.
 		[Theory]
 		[InlineData("rate_button", "Event rate")]
 		[InlineData("review_button", "Event rate")]
@@ -100,7 +100,7 @@ namespace Game.Tests
 			Assert.Contains(evt, Umeng.Analytics.Events);
 		}
 
-		// Job 3: the first start of a day shows day 1 and pays 1 coin; a second start that day shows and pays nothing.
+		// The first start of a day shows day 1 and pays 1 coin; a second start that day shows and pays nothing.
 		[Fact]
 		public void DailyBonusPaysOnceADay()
 		{
@@ -118,7 +118,7 @@ namespace Game.Tests
 			Assert.Equal(1, CConfiguration.GetConfigInt(ConfigurationNameType.COIN_NUM));
 		}
 
-		// Job 3: yesterday's login advances the streak, a missed day restarts it, and day 7 is the most shown and paid.
+		// Yesterday's login advances the streak, a missed day restarts it, and day 7 is the most shown and paid.
 		[Theory]
 		[InlineData(1, 3, 4, 4)]
 		[InlineData(2, 5, 1, 1)]
@@ -138,7 +138,7 @@ namespace Game.Tests
 			Assert.Equal(Host.Find("day_group/day" + shownDay).transform.localPosition, Host.Find("day_group/choose").transform.localPosition);
 		}
 
-		// Job 3: close_button hides the bonus window; buy_btn hides it and opens the shop on the coin tab.
+		// close_button hides the bonus window; buy_btn hides it and opens the shop on the coin tab.
 		[Theory]
 		[InlineData("close_button", false)]
 		[InlineData("buy_btn", true)]
@@ -153,7 +153,7 @@ namespace Game.Tests
 			Assert.Equal(shop, Host.Find("coin_root") != null);
 		}
 
-		// Job 3: the end of the bonus_in_out animation closes the window a second later.
+		// The end of the bonus_in_out animation closes the window a second later.
 		[Fact]
 		public void DailyBonusClosesAfterItsAnimation()
 		{
@@ -166,7 +166,7 @@ namespace Game.Tests
 			Assert.False(GameStart.IsShown(EnumUIWindow.dailybonus_uiwindow));
 		}
 
-		// Job 8: Escape on the main menu with ad items opens the exit window; an app click opens its page and counts a show.
+		// Escape on the main menu with ad items opens the exit window; an app click opens its page and counts a show.
 		[Fact]
 		public void EscapeOpensExitPromptWithApps()
 		{
@@ -191,7 +191,7 @@ namespace Game.Tests
 			Assert.Equal(3, CAdData.GetRecommendedTimes(103));
 		}
 
-		// Job 8: a first app with its full image on disk is shown full size in place of the list; a click opens it.
+		// A first app with its full image on disk is shown full size in place of the list; a click opens it.
 		// The next opening, led by an app without one, shows the top game and the list again.
 		[Fact]
 		public void ExitPromptShowsFullImageOfFirstApp()
@@ -216,7 +216,7 @@ namespace Game.Tests
 			Assert.Equal("App2", GameStart.Label<UILabel>("recommend_root/recommend_name").text);
 		}
 
-		// Job 8: no closes the exit window, yes quits.
+		// No closes the exit window, yes quits.
 		[Fact]
 		public void ExitPromptNoClosesYesQuits()
 		{
@@ -235,7 +235,7 @@ namespace Game.Tests
 			Assert.Contains("[Application] Quit", GameStart.Log);
 		}
 
-		// Job 8: Escape on the main menu without ad items quits.
+		// Escape on the main menu without ad items quits.
 		[Fact]
 		public void EscapeWithoutAdsQuits()
 		{
@@ -248,7 +248,7 @@ namespace Game.Tests
 			Assert.Null(MTUIController.GetUIWindow(EnumUIWindow.exit_uiwindow));
 		}
 
-		// Job 8: Escape on the level map goes back to the main menu.
+		// Escape on the level map goes back to the main menu.
 		[Fact]
 		public void EscapeOnMapReturnsToMainMenu()
 		{
@@ -262,7 +262,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("[Application] Quit", GameStart.Log);
 		}
 
-		// Rule (job 8): SetupInnerFrame draws 0, 1, 2, 3 lines for 1, 2, 3, 4 apps below the top game.
+		// SetupInnerFrame draws 0, 1, 2, 3 lines for 1, 2, 3, 4 apps below the top game.
 		[Theory]
 		[InlineData(1, 0)]
 		[InlineData(2, 1)]

@@ -19,7 +19,7 @@ namespace Game.Tests
 			Host.Click("coin_button");
 		}
 
-		// Job 7: the coin tab lists the store's coin packs, the props tab the props with their coin prices.
+		// The coin tab lists the store's coin packs, the props tab the props with their coin prices.
 		[Fact]
 		public void ShopListsCoinPacksAndProps()
 		{
@@ -41,7 +41,7 @@ namespace Game.Tests
 			Assert.Equal("iconbutton-02", Host.Find("0_buy_hammer_item/icon").GetComponent<UISprite>().spriteName);
 		}
 
-		// Job 7: a prop is bought with coins when they are enough; otherwise the coin tab opens.
+		// A prop is bought with coins when they are enough; otherwise the coin tab opens.
 		[Theory]
 		[InlineData(20, 0, 1)]
 		[InlineData(19, 19, 0)]
@@ -56,7 +56,7 @@ namespace Game.Tests
 			Assert.Equal(shovels == 0, Host.Find("coin_root") != null);
 		}
 
-		// Job 7: the store answers unpaid unless the test asks it to pay; a paid pack adds its coins and is consumed.
+		// The store answers unpaid unless the test asks it to pay; a paid pack adds its coins and is consumed.
 		[Theory]
 		[InlineData(false, 10, "Event purchase failed:")]
 		[InlineData(true, 610, "Event consume success:coin_pack_2")]
@@ -72,7 +72,7 @@ namespace Game.Tests
 			Assert.Equal(!paid, GameStart.IsShown(EnumUIWindow.iap_uiwindow));
 		}
 
-		// Job 10: with music and sound off the main music and the click sounds are not played.
+		// With music and sound off the main music and the click sounds are not played.
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]

@@ -5,7 +5,7 @@ namespace Game.Tests
 {
 	public class StartTests
 	{
-		// Job 1: the start object brings up the main menu with the daily bonus over it.
+		// The start object brings up the main menu with the daily bonus over it.
 		[Fact]
 		public void StartShowsMainMenuAndDailyBonus()
 		{
@@ -17,7 +17,7 @@ namespace Game.Tests
 			Assert.False(MTProtocol.Constants.WITH_ADMOB);
 		}
 
-		// Jobs 1 and 2 on an iPhone (a device build keeps WITH_ADMOB): Game Center login, the main window's
+		// On an iPhone (a device build keeps WITH_ADMOB): Game Center login, the main window's
 		// banner, and the store buttons open the Apple store page.
 		[Fact]
 		public void IPhoneLogsInToGameCenterShowsBannerAndOpensAppleStore()

@@ -15,7 +15,7 @@ namespace Game.Tests
 			return go;
 		}
 
-		// Job 13: the paging buttons of a window: each button's rule, and the page written back to the label.
+		// The paging buttons of a window: each button's rule, and the page written back to the label.
 		[Theory]
 		[InlineData("2", "next_page_button", 5, 3)]
 		[InlineData("5", "next_page_button", 5, 5)]
@@ -35,7 +35,7 @@ namespace Game.Tests
 			Assert.Equal(page.ToString(), label.text);
 		}
 
-		// Job 13: a progress bar fills an equal share for each milestone and puts a labelled thumb at each inner one.
+		// A progress bar fills an equal share for each milestone and puts a labelled thumb at each inner one.
 		[Fact]
 		public void ProgressFillsByMilestones()
 		{
@@ -55,7 +55,7 @@ namespace Game.Tests
 			Assert.Equal("10", NGUITools.GetTrans(thumb, "label").GetComponent<UILabel>().text);
 		}
 
-		// Job 13: a bar drawn again, with fewer milestones and then with more, has a thumb at each inner milestone.
+		// A bar drawn again, with fewer milestones and then with more, has a thumb at each inner milestone.
 		[Fact]
 		public void ProgressRedrawnKeepsEveryThumb()
 		{
@@ -75,7 +75,7 @@ namespace Game.Tests
 			Assert.Equal(new List<float> { 100, 200, 300 }, shown);
 		}
 
-		// Job 13: a list of several prefabs puts each block below the whole rows of the blocks before it; after a
+		// A list of several prefabs puts each block below the whole rows of the blocks before it; after a
 		// reset it takes the free items in turn and hides the rest, and an empty block leaves the list shown.
 		[Fact]
 		public void ListBlocksStackAndReuseItems()
@@ -103,7 +103,7 @@ namespace Game.Tests
 			Assert.True(Host.Find("panel_scroll_camera") != null);
 		}
 
-		// Job 13: scroll views of a window whose camera has a pinned depth take the free depths just above it.
+		// Scroll views of a window whose camera has a pinned depth take the free depths just above it.
 		[Fact]
 		public void ScrollCamerasOfPinnedWindowTakeFreeDepths()
 		{
