@@ -58,8 +58,7 @@ public class CAdData : MonoBehaviour
 
     public static void LoadData(string content)
     {
-        JSONObject data = new JSONObject(content);
-        sData = data;
+        sData = new JSONObject(content);
         //存起来
         CUtility.SaveFile(AdDataPATH, content);
     }

@@ -88,7 +88,7 @@ public class CTimer : MonoBehaviour
 	{
         //检测本次请求是否已经请求超过三次
         if (!adRequestBook.Contains(appId.ToString()))
-            adRequestBook.Add(appId.ToString(), (int)0);
+            adRequestBook.Add(appId.ToString(), 0);
         // The count goes up before the request, so the third failure sees requestTimes == 3 and
         // reports.
         int requestTimes = (int)adRequestBook[appId.ToString()];
