@@ -9,7 +9,7 @@ public class MTGenerateMapJson : MonoBehaviour {
         JSONObject map_place = new JSONObject(JSONObject.Type.OBJECT);
         // Looks up map_place0 to map_place(childCount-1) only. Missing names are skipped, and
         // names at or beyond childCount are never read.
-        for (int i = this.transform.childCount, index = 0; index < i; index++)
+        for (int child_count = this.transform.childCount, index = 0; index < child_count; index++)
         {
             Transform place_tran = NGUITools.GetTrans(this.transform, "map_place" + index);
             if (place_tran != null)

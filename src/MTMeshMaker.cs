@@ -8,7 +8,7 @@ public class MTMeshMaker : MonoBehaviour {
     MeshRenderer _renderer;
 
     private float _width = 1;
-    private float _heitht = 1;
+    private float _height = 1;
 
     public float width {
         set {
@@ -22,11 +22,11 @@ public class MTMeshMaker : MonoBehaviour {
 
     public float height {
         set {
-            _heitht = value;
+            _height = value;
             // Builds the quad again, so a size set after OnEnable reaches the mesh.
             OnEnable();
         } get {
-            return _heitht;
+            return _height;
         }
     }
 

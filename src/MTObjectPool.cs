@@ -80,7 +80,7 @@ public class MTObjectPool<K, T>
                     old_time = m_object_list[i].m_last_use_time;
                 }
             }
-            T old_widget = m_object_list[old_index].m_pool_object;
+            T old_object = m_object_list[old_index].m_pool_object;
             K Key = default(K);
             bool has_key = false;
             Dictionary<K, T>.Enumerator obj_hash_enumerator = m_obj_hash.GetEnumerator();
@@ -89,7 +89,7 @@ public class MTObjectPool<K, T>
             while (obj_hash_enumerator.MoveNext())
             {
                 Dictionary<K, T>.Enumerator cur_enumerator = obj_hash_enumerator;
-                if (cur_enumerator.Current.Value.Equals(old_widget))
+                if (cur_enumerator.Current.Value.Equals(old_object))
                 {
                     Key = cur_enumerator.Current.Key;
                     has_key = true;
@@ -102,7 +102,7 @@ public class MTObjectPool<K, T>
             m_object_list.RemoveAt(old_index);
 			// HandleRemove must be set before the pool fills, since it is invoked without a null
 			// check.
-			HandleRemove.Invoke(old_widget);
+			HandleRemove.Invoke(old_object);
         }
         ObjectStruct obj_struct = new ObjectStruct();
         obj_struct.m_pool_object = cur_object;

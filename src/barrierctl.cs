@@ -13,7 +13,7 @@ public class barrierctl : MonoBehaviour {
 
     private Transform mLastObj;
 
-    private Camera mCan;
+    private Camera mCamera;
 
     string[] mBarName = new string[] {
         "bottle_red-02", "bottle1-02", "bottle2-02", "bottle2-02-01", "bottle3-02", "cake-02", "candle-02", "candle-02-02", "grape-23"
@@ -53,7 +53,7 @@ public class barrierctl : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Reset must run first, because the first obstacle is placed with mCan.
+    /// Reset must run first, because the first obstacle is placed with mCamera.
     /// </summary>
     public void Play()
     {
@@ -77,7 +77,7 @@ public class barrierctl : MonoBehaviour {
         mRunningTrans[2].gameObject.active = false;
         mRunningTrans[3].gameObject.active = false;
 
-        mCan = MTUIController.mCameraQueue.GetUICamera();
+        mCamera = MTUIController.mCameraQueue.GetUICamera();
     }
 
     private void ResetOneBarrier(Transform tran)
@@ -107,16 +107,16 @@ public class barrierctl : MonoBehaviour {
 
         frontCollider.size = new Vector3(1, objTran.localScale.y - 80, 500);
 
-        Transform downTran = NGUITools.GetTrans(tran, "top_collider");
+        Transform topTran = NGUITools.GetTrans(tran, "top_collider");
 
         pos = objTran.localPosition;
         // The top collider is 1000 tall and centred 500 above the sprite's top, so its lower edge
         // lies on the sprite's top.
         pos.y += objTran.localScale.y + 500;
-        downTran.localPosition = pos;
+        topTran.localPosition = pos;
 
-        BoxCollider downCollider = downTran.GetComponent<BoxCollider>();
-        downCollider.size = new Vector3(1, 1000, 500);
+        BoxCollider topCollider = topTran.GetComponent<BoxCollider>();
+        topCollider.size = new Vector3(1, 1000, 500);
 
 
         NGUITools.SetActive(tran, true);
@@ -126,13 +126,13 @@ public class barrierctl : MonoBehaviour {
         if (mLastObj == null)
         {
             mLastObj = tran;
-            Vector3 getPos = mCan.ScreenToWorldPoint(new Vector3(mCan.pixelWidth, 0, 0));
+            Vector3 getPos = mCamera.ScreenToWorldPoint(new Vector3(mCamera.pixelWidth, 0, 0));
             getPos.z = tran.position.z;
             getPos.y = tran.position.y;
 
             tran.position = getPos;
-            Transform startTran = NGUITools.GetTrans(tran, "star");
-            startTran.active = false;
+            Transform starTran = NGUITools.GetTrans(tran, "star");
+            starTran.active = false;
         }
         else
         {
