@@ -52,23 +52,23 @@ public class LogPath
         }
         if (list.Count > 0)
         {
-            List<MyPath> list2 = new List<MyPath>();
+            List<MyPath> free_list = new List<MyPath>();
             for (int j = 0; j < list.Count; j++)
             {
                 if (!this.m_exist_path.ContainsValue(list[j].m_count))
                 {
-                    list2.Add(list[j]);
+                    free_list.Add(list[j]);
                 }
             }
             // When every matching route is taken by another object, any matching route may be
             // shared.
-            if (list2.Count == 0)
+            if (free_list.Count == 0)
             {
-                list2 = list;
+                free_list = list;
             }
-            int num3 = UnityEngine.Random.Range(0, list2.Count);
-            this.m_exist_path.Add(obj, list2[num3].m_count);
-            return list2[num3].m_list;
+            int pick = UnityEngine.Random.Range(0, free_list.Count);
+            this.m_exist_path.Add(obj, free_list[pick].m_count);
+            return free_list[pick].m_list;
         }
         return null;
     }
@@ -84,13 +84,13 @@ public class LogPath
 
     public static Vector3[] ReverseList(Vector3[] list)
     {
-        List<Vector3> list2 = new List<Vector3>();
+        List<Vector3> reversed = new List<Vector3>();
         for (int i = 0; i < list.Length; i++)
         {
-            list2.Add(list[i]);
+            reversed.Add(list[i]);
         }
-        list2.Reverse();
-        return list2.ToArray();
+        reversed.Reverse();
+        return reversed.ToArray();
     }
 
     /// <summary>
@@ -105,32 +105,32 @@ public class LogPath
             return false;
         }
         JsonData data = JsonMapper.ToObject(asset.text);
-        int num = (int)data["path_count"];
+        int path_count = (int)data["path_count"];
         string path_name = string.Empty;
-        int num2 = 0;
+        int nodes_count = 0;
         Vector3[] v3_list = null;
-        Vector3 zero = new Vector3();
-        JsonData data2 = data["value"];
-        for (int i = 0; i < num; i++)
+        Vector3 node = new Vector3();
+        JsonData path_list = data["value"];
+        for (int i = 0; i < path_count; i++)
         {
-            path_name = (string)data2[i]["name"];
-            num2 = (int)data2[i]["nodes_count"];
-            v3_list = new Vector3[num2];
-            for (int j = 0; j < num2; j++)
+            path_name = (string)path_list[i]["name"];
+            nodes_count = (int)path_list[i]["nodes_count"];
+            v3_list = new Vector3[nodes_count];
+            for (int j = 0; j < nodes_count; j++)
             {
                 try
                 {
                     // A node whose coordinates fail to parse becomes the origin, but a failure
                     // after x or y is set still discards those values.
-                    zero.x = float.Parse((string)data2[i]["nodes"][j]["x"], CultureInfo.InvariantCulture);
-                    zero.y = float.Parse((string)data2[i]["nodes"][j]["y"], CultureInfo.InvariantCulture);
-                    zero.z = float.Parse((string)data2[i]["nodes"][j]["z"], CultureInfo.InvariantCulture);
+                    node.x = float.Parse((string)path_list[i]["nodes"][j]["x"], CultureInfo.InvariantCulture);
+                    node.y = float.Parse((string)path_list[i]["nodes"][j]["y"], CultureInfo.InvariantCulture);
+                    node.z = float.Parse((string)path_list[i]["nodes"][j]["z"], CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
-                    zero = Vector3.zero;
+                    node = Vector3.zero;
                 }
-                v3_list[j] = zero;
+                v3_list[j] = node;
             }
             this.AddPath(path_name, v3_list);
         }
@@ -170,25 +170,25 @@ public class LogPath
     {
         JsonData data = new JsonData();
         data["path_count"] = paths.Count;
-        JsonData data2 = new JsonData();
+        JsonData path_list = new JsonData();
         foreach (KeyValuePair<string, iTweenPath> pair in paths)
         {
-            JsonData data3 = new JsonData();
-            data3["name"] = pair.Key;
-            data3["nodes_count"] = pair.Value.nodes.Count;
-            JsonData data4 = new JsonData();
+            JsonData one_path = new JsonData();
+            one_path["name"] = pair.Key;
+            one_path["nodes_count"] = pair.Value.nodes.Count;
+            JsonData node_list = new JsonData();
             for (int i = 0; i < pair.Value.nodes.Count; i++)
             {
                 JsonData item = new JsonData();
                 item["x"] = pair.Value.nodes[i].x.ToString("0.###", CultureInfo.InvariantCulture);
                 item["y"] = pair.Value.nodes[i].y.ToString("0.###", CultureInfo.InvariantCulture);
                 item["z"] = pair.Value.nodes[i].z.ToString(CultureInfo.InvariantCulture);
-                data4.Add(item);
+                node_list.Add(item);
             }
-            data3["nodes"] = data4;
-            data2.Add(data3);
+            one_path["nodes"] = node_list;
+            path_list.Add(one_path);
         }
-        data["value"] = data2;
+        data["value"] = path_list;
         string json = data.ToJson();
         NGUITools.WriteBinary("Assets/Resources/config", "path.txt", System.Text.Encoding.Default.GetBytes(json));
     }
