@@ -110,8 +110,7 @@ public class ItemObject : MonoBehaviour
 				mImg.pivot = UIWidget.Pivot.Center;
 				anim.transform.localPosition = Vector3.zero;
 				uiAnim.enabled = false;
-				string spriteName = GetItemSpriteName();
-				sprite.spriteName = spriteName;
+				sprite.spriteName = GetItemSpriteName();
 				sprite.MakePixelPerfect();
 				break;
 			}
@@ -127,11 +126,9 @@ public class ItemObject : MonoBehaviour
 				if(anim.isPlaying == true) break; 
 				uiAnim.enabled = false;
 				mImg.pivot = UIWidget.Pivot.Bottom;
-				Vector3 vec3 = new Vector3(0,-40,0);
-				anim.transform.localPosition = vec3;
+				anim.transform.localPosition = new Vector3(0,-40,0);
 
-				string spriteName = GetItemSpriteName();
-				sprite.spriteName = spriteName;
+				sprite.spriteName = GetItemSpriteName();
 				sprite.MakePixelPerfect();
 				anim.Play("ItemFly");
 				break;
@@ -141,8 +138,7 @@ public class ItemObject : MonoBehaviour
 				anim.Stop();
 				mImg.pivot = UIWidget.Pivot.Center;
 				anim.transform.localPosition = Vector3.zero;
-				string spriteName = GetItemSpriteName();
-				sprite.spriteName = spriteName;
+				sprite.spriteName = GetItemSpriteName();
 				sprite.MakePixelPerfect();
 				anim.Play("ItemHint");
 				break;
@@ -157,8 +153,7 @@ public class ItemObject : MonoBehaviour
 				if(anim.isPlaying == true) break; 
 				mImg.pivot = UIWidget.Pivot.Center;
 				anim.transform.localPosition = Vector3.zero;
-				string prefix = GetPrefixStr(ItemObjectStatus.Nictation);
-				uiAnim.mPrefix = prefix;
+				uiAnim.mPrefix = GetPrefixStr(ItemObjectStatus.Nictation);
 				uiAnim.RebuildSpriteList();
 				uiAnim.mLoop = false;
 				uiAnim.ResetToFirstSprite();

@@ -341,8 +341,7 @@ public class JSONObject
 
     public Dictionary<string, JSONObject> ToDictionary()
     {
-        Dictionary<string, JSONObject> dic = jsonData.ToDirectory();
-        return dic;
+        return jsonData.ToDirectory();
     }
 
     public override string ToString()

@@ -189,8 +189,7 @@ public class LogPath
             path_list.Add(one_path);
         }
         data["value"] = path_list;
-        string json = data.ToJson();
-        NGUITools.WriteBinary("Assets/Resources/config", "path.txt", System.Text.Encoding.Default.GetBytes(json));
+        NGUITools.WriteBinary("Assets/Resources/config", "path.txt", System.Text.Encoding.Default.GetBytes(data.ToJson()));
     }
 
     public struct MyPath

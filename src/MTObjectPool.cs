@@ -43,10 +43,9 @@ public class MTObjectPool<K, T>
             for (int i = 0; i < m_object_list.size; i++)
             {
                 ObjectStruct object_struct;
-                ObjectStruct tmp_obj_struct = m_object_list[i];
                 // Entries are matched by Equals on the object, so the same object stored under two
                 // keys takes the first match.
-                if (tmp_obj_struct.m_pool_object.Equals(ret))
+                if (m_object_list[i].m_pool_object.Equals(ret))
                 {
                     object_struct = new ObjectStruct();
                     object_struct.m_pool_object = m_object_list[i].m_pool_object;

@@ -194,8 +194,7 @@ public class self_rotation : MonoBehaviour {
     /// </summary>
     public static float UserDistance(Vector3 pos1, Vector3 pos2)
     {
-        float tmp = (pos1.x - pos2.x) * (pos1.x - pos2.x) + (pos1.z - pos2.z) * (pos1.z - pos2.z);
-        return tmp;
+        return (pos1.x - pos2.x) * (pos1.x - pos2.x) + (pos1.z - pos2.z) * (pos1.z - pos2.z);
     }
     private void ScaleAndMoveCamera()
     {
