@@ -34,13 +34,13 @@ public class LogPath
             {
                 // The index is the route's position in dictionary enumeration, which identifies it
                 // only while m_paths is unchanged.
-                tempPath.m_count = index;
+                tempPath.m_index = index;
                 tempPath.m_list = pair.Value;
                 list.Add(tempPath);
             }
             else if (MyDistance(pair.Value[pair.Value.Length - 1], pos) < this.m_distance)
             {
-                tempPath.m_count = index;
+                tempPath.m_index = index;
                 tempPath.m_list = ReverseList(pair.Value);
                 list.Add(tempPath);
             }
@@ -55,7 +55,7 @@ public class LogPath
             List<MyPath> free_list = new List<MyPath>();
             for (int j = 0; j < list.Count; j++)
             {
-                if (!this.m_exist_path.ContainsValue(list[j].m_count))
+                if (!this.m_exist_path.ContainsValue(list[j].m_index))
                 {
                     free_list.Add(list[j]);
                 }
@@ -67,7 +67,7 @@ public class LogPath
                 free_list = list;
             }
             int pick = UnityEngine.Random.Range(0, free_list.Count);
-            this.m_exist_path.Add(obj, free_list[pick].m_count);
+            this.m_exist_path.Add(obj, free_list[pick].m_index);
             return free_list[pick].m_list;
         }
         return null;
@@ -194,7 +194,7 @@ public class LogPath
 
     public struct MyPath
     {
-        public int m_count;
+        public int m_index;
         public Vector3[] m_list;
     }
 }
