@@ -41,16 +41,16 @@ public class MTMoveTo : MonoBehaviour
         JsonData data = JsonMapper.ToObject(asset.text);
         int path_count = (int)data["path_count"];
         string path_name = string.Empty;
-        int node_count = 0;
+        int nodes_count = 0;
         Vector3[] nodes = null;
         Vector3 node = new Vector3();
         JsonData path_list = data["value"];
         for (int i = 0; i < path_count; i++)
         {
             path_name = (string)path_list[i]["name"];
-            node_count = (int)path_list[i]["nodes_count"];
-            nodes = new Vector3[node_count];
-            for (int j = 0; j < node_count; j++)
+            nodes_count = (int)path_list[i]["nodes_count"];
+            nodes = new Vector3[nodes_count];
+            for (int j = 0; j < nodes_count; j++)
             {
                 try
                 {
